@@ -1,0 +1,106 @@
+using System.Collections;
+using System.Collections.Generic;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class NotificationHandler : MonoBehaviour {
+    private RectTransform _rt;
+
+    [SerializeField]
+    private GameObject _prefab;
+
+    [SerializeField]
+    private Sprite _warningIcon;
+    [SerializeField]
+    private Sprite _seriousFailIcon;
+
+    /// <summary>
+    /// Notifications are keyed by their text, so pushing the same text twice never makes a second
+    /// entry.
+    /// </summary>
+    private Dictionary<string, Notification> _notifications = new Dictionary<string, Notification>();
+
+    [SerializeField]
+    private int _notificationDuration = 3;
+
+    private void Start() {
+        _rt = GetComponent<RectTransform>();
+    }
+
+    public void push(string textToTranslate, NotificationType type, bool anim) {
+        push(textToTranslate, type, _notificationDuration, anim);
+    }
+
+    public void push(string textToTranslate, NotificationType type, int notificationDuration, bool anim) {
+        Notification notif;
+        _notifications.TryGetValue(textToTranslate, out notif);
+
+        // A repeat push of a live notification only resets its timer, which keeps it on screen
+        // longer.
+        if (notif == null) {
+            Notification not = new Notification(textToTranslate, type, notificationDuration);
+            GameObject pushNotif = Instantiate(_prefab, _rt);
+            pushNotif.GetComponent<Animation>().enabled = anim;
+            // The object is named after the text so FindChild can locate it later for removal.
+            pushNotif.name = textToTranslate;
+            pushNotif.GetComponent<RectTransform>().localScale = Vector3.one;
+
+            pushNotif.GetComponentInChildren<TextMeshProUGUI>().text = not.Text;
+
+            Image img = pushNotif.GetComponentInChildren<Image>();
+
+            switch (not.Type) {
+                case NotificationType.Warning:
+                    img.sprite = _warningIcon;
+                    break;
+                case NotificationType.SeriousFail:
+                    img.sprite = _seriousFailIcon;
+                    break;
+                default:
+                    break;
+            }
+
+            img.preserveAspect = true;
+
+            _notifications.Add(not.Text, not);
+            StartCoroutine(countdown(not));
+        }
+        else {
+            notif.Timer = notificationDuration;
+        }
+    }
+
+    public void clear() {
+        foreach (KeyValuePair<string, Notification> not in _notifications) {
+            Destroy(_rt.FindChild(not.Value.Text).gameObject);
+        }
+
+        _notifications.Clear();
+    }
+
+    /// <summary>
+    /// Counts down in whole seconds. A duration of 3 gives three one-second waits, and a reset
+    /// Timer extends the loop.
+    /// </summary>
+    IEnumerator countdown(Notification not) {
+        while (not.Timer > 0) {
+            not.Timer--;
+            yield return new WaitForSeconds(1f);
+        }
+
+        // The entry is removed before the exit animation plays, so a push during the exit starts a
+        // new notification.
+        _notifications.Remove(not.Text);
+
+        GameObject go = _rt.FindChild(not.Text).gameObject;
+
+        Animation anim = go.GetComponent<Animation>();
+        anim.Play("NotificationExit");
+
+        // Destruction waits for the exit clip to finish.
+        yield return new WaitForSeconds(anim["NotificationExit"].length);
+
+        Destroy(_rt.FindChild(not.Text).gameObject);
+    }
+}

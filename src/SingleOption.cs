@@ -1,0 +1,13 @@
+using UnityEngine;
+
+
+    /// <summary>
+    /// Strategy with no members of its own; everything comes from SelectionStrategy.
+    /// </summary>
+    public class SingleOption : SelectionStrategy {
+
+	    public SingleOption(){
+	    
+	    }
+
+    }
