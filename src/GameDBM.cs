@@ -5,6 +5,7 @@ using System.Data;
 using System.IO;
 using System.Xml;
 using UnityEngine;
+using Object = System.Object;
 
 public class GameDBM {
 

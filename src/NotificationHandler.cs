@@ -28,11 +28,11 @@ public class NotificationHandler : MonoBehaviour {
         _rt = GetComponent<RectTransform>();
     }
 
-    public void push(string textToTranslate, NotificationType type, bool anim) {
+    public void push(string textToTranslate, NotificationType type, bool anim = true) {
         push(textToTranslate, type, _notificationDuration, anim);
     }
 
-    public void push(string textToTranslate, NotificationType type, int notificationDuration, bool anim) {
+    public void push(string textToTranslate, NotificationType type, int notificationDuration, bool anim = true) {
         Notification notif;
         _notifications.TryGetValue(textToTranslate, out notif);
 

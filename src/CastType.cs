@@ -1,0 +1,6 @@
+public enum CastType
+{
+    Beam,
+    Sphere,
+    Capsule
+}

@@ -1,0 +1,5 @@
+public enum NotificationType
+{
+    Warning,
+    SeriousFail
+}

@@ -1,0 +1,5 @@
+public enum QuestionType
+{
+    TrueFalse,
+    Selection
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Base of the answer selection strategies.
+/// </summary>
+public abstract class SelectionStrategy
+{
+}

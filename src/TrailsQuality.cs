@@ -1,0 +1,6 @@
+public enum TrailsQuality
+{
+    Low,
+    Medium,
+    High
+}

@@ -1,0 +1,6 @@
+public enum WaterQuality
+{
+    Low,
+    Medium,
+    High
+}
