@@ -91,7 +91,7 @@ namespace UnityEngine
             else
             {
                 Deactivate(go);
-                foreach (Coroutine c in coroutines.Where(c => c.owner.gameObject == null || !c.owner.gameObject.activeInHierarchy)) c.done = true;
+                foreach (Coroutine c in coroutines.Where(c => c.owner.gameObject != null && !c.owner.gameObject.activeInHierarchy)) c.done = true;
             }
         }
 
