@@ -221,7 +221,8 @@ public class ContentView : View
 
   private void destroyItemList()
   {
-    foreach (SampleButton button in contentPanel.GetComponentsInChildren<SampleButton>())
+    // The index panel is inactive here, so its rows are found with includeInactive.
+    foreach (SampleButton button in contentPanel.GetComponentsInChildren<SampleButton>(true))
     {
       Destroy(button.gameObject);
     }
