@@ -86,8 +86,9 @@ public class LessonController : MonoBehaviour
 
         scrollRectLesson.horizontal = true;
         // Only the button is disabled here and the scale itself is not clamped. From 1.0 in 0.1
-        // steps this is about the thirteenth tap.
-        if (newScale >= 2.3) {
+        // steps this is the thirteenth tap; half a step of margin takes in the float sum's
+        // rounding (2.2999997).
+        if (newScale >= 2.3 - zoomStep / 2) {
             zoomInbtn.interactable = false;
         }
         if (!zoomOutbtn.interactable)
