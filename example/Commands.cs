@@ -83,6 +83,7 @@ class Commands
                 if (image.sprite != null) parts.Add("[" + image.sprite.name + "]");
                 if (image.color != Color.white) parts.Add("colour " + Hex(image.color));
                 if (go.transform.position != Vector3.zero) parts.Add(string.Format(Inv, "at ({0:0}, {1:0})", go.transform.position.x, go.transform.position.y));
+                if (go.transform.localScale != Vector3.one) parts.Add(string.Format(Inv, "scale {0:0.##}", go.transform.localScale.x));
             }
             if (button != null) parts.Add(button.interactable ? "button" : "button [off]");
             if (slider != null) parts.Add(string.Format(Inv, "slider {0:0.00}", slider.normalizedValue));
