@@ -47,7 +47,8 @@ class Commands
             Console.WriteLine("bad arguments: " + line);
             return true;
         }
-        Engine.Frame(FrameTime);
+        // A new scene shows from the frame after its load, once its scripts have started.
+        if (Engine.Frame(FrameTime)) Engine.Frame(FrameTime);
         return !Engine.QuitRequested;
     }
 
@@ -114,8 +115,25 @@ class Commands
     {
         Button button = Named(name, n, g => g.GetComponent<Button>() != null)?.GetComponent<Button>();
         if (button == null) return;
-        if (!button.interactable) Console.WriteLine(name + " is off");
+        GameObject cover = CoveredBy(button.transform);
+        if (cover != null) Console.WriteLine(name + " is covered by " + cover.name);
+        else if (!button.interactable) Console.WriteLine(name + " is off");
         else button.onClick.Invoke();
+    }
+
+    /// <summary>An active image stretched over its whole parent that comes after the button (or
+    /// after one of its parents) in drawing order takes the tap, as Unity's raycaster does.</summary>
+    static GameObject CoveredBy(Transform t)
+    {
+        for (; t.parent != null; t = t.parent)
+            for (int i = t.parent.childCount - 1; t.parent.GetChild(i) != t; i--)
+            {
+                var cover = t.parent.GetChild(i) as RectTransform;
+                Image image = cover?.GetComponent<Image>();
+                if (cover.gameObject.activeSelf && image != null && image.raycastTarget && cover.anchorMin == Vector2.zero && cover.anchorMax == Vector2.one)
+                    return cover.gameObject;
+            }
+        return null;
     }
 
     static void Slide(string name, float value)

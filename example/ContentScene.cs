@@ -81,7 +81,7 @@ static partial class SceneBuilders
         panel.indexButton = Button(p, "IndexButton", "Index");
         panel.enterButton.interactable = panel.indexButton.interactable = false;
         panel.indexText = panel.indexButton.GetComponentInChildren<TextMeshProUGUI>();
-        GameObject lockPanel = UI("LockPanel", p, typeof(Image), typeof(Button));
+        GameObject lockPanel = Stretch(UI("LockPanel", p, typeof(Image), typeof(Button)));
         lockPanel.GetComponent<Image>().sprite = Sprite("Lock");
         var locked = lockPanel.AddComponent<LockedItem>();
         lockPanel.GetComponent<Button>().onClick.AddPersistentListener(locked, "Click");

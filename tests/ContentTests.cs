@@ -22,7 +22,7 @@ public class ContentTests
     [Fact]
     public void LessonsShowTheChaptersTheLockedFullVersionAPageChangeALessonAndEscapeBack()
     {
-        string o = Run("show;tap LockPanel;wait 0.1;show;tap GetButton;tap CloseButton;" + NextPage + "show;"
+        string o = Run("show;tap EnterButton 3;tap LockPanel;wait 0.1;show;tap GetButton;tap CloseButton;" + NextPage + "show;"
             + "tap EnterButton;show;key Escape;show;key Escape;wait 0.1;show", "es");
 
         Assert.Equal(new[] { "\"Conceptos básicos\"", "\"Encuentros entre buques de motor\"", "\"Vela y prioridades\"" }, At(o, Page + "Title").Take(3));
@@ -31,6 +31,7 @@ public class ContentTests
         string firstScreen = o.Substring(0, o.IndexOf("ProgressBalls"));
         Assert.Single(Regex.Matches(firstScreen, "LockPanel"));
         Assert.True(firstScreen.IndexOf("LockPanel") > firstScreen.IndexOf("Vela y prioridades"));
+        Assert.Contains("EnterButton is covered by LockPanel", o);
 
         Assert.Equal(new[] { "\"Versión completa\"" }, At(o, "Canvas/FullVersionPanel(Clone)/Title"));
         Assert.Contains("Canvas/FullVersionPanel(Clone)/GetButton/Text: \"Obtener la versión completa\"", o);

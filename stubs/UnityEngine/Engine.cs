@@ -281,8 +281,8 @@ namespace UnityEngine
 
         // ---------------------------------------------------------------- frames
 
-        /// <summary>Runs one frame of dt real seconds.</summary>
-        public static void Frame(float dt)
+        /// <summary>Runs one frame of dt real seconds; true when it ended by loading a scene.</summary>
+        public static bool Frame(float dt)
         {
             Time.frameCount++;
             Time.unscaledDeltaTime = dt;
@@ -314,7 +314,9 @@ namespace UnityEngine
                 pendingScene = null;
                 LoadScene(name);
                 ProcessDestroys();
+                return true;
             }
+            return false;
         }
 
         static void RunStarts()
