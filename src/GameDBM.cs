@@ -126,7 +126,12 @@ public class GameDBM {
     }
 
     public bool executeModificationQuery(string query) {
-        return executeModificationQuery(query, null, null);
+        if (dbconnCurrent.State == ConnectionState.Closed) {
+            dbconnCurrent.Open();
+        }
+        IDbCommand dbcmd = dbconnCurrent.CreateCommand();
+        dbcmd.CommandText = query;
+        return modify(ref dbcmd, dbconnCurrent);
     }
 
     public bool executeModificationQuery(string queryName, List<Parameter> parameters) {
