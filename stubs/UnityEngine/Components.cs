@@ -361,7 +361,12 @@ namespace UnityEngine
         public float pitch = 1f;
         [NonSerialized] bool playing;
         public bool isPlaying => playing;
-        public void Play() => playing = true;
+        /// <summary>Plays (here: prints "sound NAME", the object's name, as the player would hear it).</summary>
+        public void Play()
+        {
+            playing = true;
+            Console.WriteLine("sound " + name);
+        }
         public void Stop() => playing = false;
     }
 }
