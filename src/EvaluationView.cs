@@ -147,6 +147,7 @@ public class EvaluationView : View {
     /// </summary>
     public void startEvaluation(int topicType) {
         _filterPanel.SetActive(false);
+        _evaluating = true;
         _evaluationController.initEvaluation(topicType);
         instantiateQuestionBalls();
         nextQuestion();
@@ -316,6 +317,7 @@ public class EvaluationView : View {
 	private void finishEvaluation() {
 
 		_validationPanel.SetActive(false);
+		_evaluating = false;
 
 
 		// The sound threshold differs from getCalification: 2 correct plays the bad sound but
@@ -412,6 +414,7 @@ public class EvaluationView : View {
 			GameManager.Instance.UserSettings.RunQty >= 4 && 
 			(float) _evaluationController.CantCorrectAnswers / _evaluationController.questionsLimit >= 0.7f) {
 			_ratePanel.SetActive (true);
+			_ratePanel.GetComponent<RateApp>().init();
 		} else {
 			_evaluationController.goToMainMenu ();
 		}
@@ -423,7 +426,6 @@ public class EvaluationView : View {
             GameManager.Instance.UserSettings.RunQty >= 4 &&
             (float)_evaluationController.CantCorrectAnswers / _evaluationController.questionsLimit >= 0.7f) {
             _ratePanel.SetActive(true);
-            // Unlike goToMainMenu, this path calls RateApp.init before the panel is shown.
             _ratePanel.GetComponent<RateApp>().init();
         } else {
             _evaluationController.goToEvaluation();
