@@ -130,7 +130,7 @@ class Commands
             {
                 var cover = t.parent.GetChild(i) as RectTransform;
                 Image image = cover?.GetComponent<Image>();
-                if (cover.gameObject.activeSelf && image != null && image.raycastTarget && cover.anchorMin == Vector2.zero && cover.anchorMax == Vector2.one)
+                if (image != null && cover.gameObject.activeSelf && image.raycastTarget && cover.anchorMin == Vector2.zero && cover.anchorMax == Vector2.one)
                     return cover.gameObject;
             }
         return null;
