@@ -23,6 +23,8 @@ namespace UnityEngine
         static double fixedAccumulator;
 
         public static string ActiveScene { get; private set; }
+        /// <summary>How many scene loads have happened (a reload of the same scene counts too).</summary>
+        public static int ScenesLoaded { get; private set; }
         public static bool QuitRequested { get; internal set; }
 
         public static void RegisterScene(string name, Action build) => scenes[name] = build;
@@ -36,6 +38,7 @@ namespace UnityEngine
             foreach (GameObject go in LiveObjects().Where(g => g.transform.parent == null && !g.persistent).ToList())
                 DestroyNow(go);
             ActiveScene = name;
+            ScenesLoaded++;
             building++;
             try { build(); }
             finally { building--; }

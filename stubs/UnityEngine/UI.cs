@@ -135,8 +135,10 @@ namespace UnityEngine.Events
             {
                 if (call.target == null) continue;
                 object arg = call.argument ?? (hasDynamic ? dynamicArgument : null);
-                MethodInfo m = call.target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
-                    .FirstOrDefault(x => x.Name == call.methodName && x.GetParameters().Length == (arg == null ? 0 : 1));
+                MethodInfo[] named = call.target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public).Where(x => x.Name == call.methodName).ToArray();
+                MethodInfo m = named.FirstOrDefault(x => x.GetParameters().Length == (arg == null ? 0 : 1));
+                // A listener set to a method without parameters ignores the event's value (Unity's Void mode).
+                if (m == null && call.argument == null && (m = named.FirstOrDefault(x => x.GetParameters().Length == 0)) != null) arg = null;
                 if (m == null) throw new MissingMethodException(call.target.GetType().Name, call.methodName);
                 Engine.Call(call.target, m, arg == null ? null : new[] { Convert.ChangeType(arg, m.GetParameters()[0].ParameterType) });
             }
