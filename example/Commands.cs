@@ -47,7 +47,10 @@ class Commands
             Console.WriteLine("bad arguments: " + line);
             return true;
         }
+        int loads = Engine.ScenesLoaded;
         Engine.Frame(FrameTime);
+        // A scene loaded at the end of that frame gets its first frame (Start) before the next command, as on screen.
+        if (Engine.ScenesLoaded != loads && !Engine.QuitRequested) Engine.Frame(FrameTime);
         return !Engine.QuitRequested;
     }
 
@@ -83,7 +86,11 @@ class Commands
                 if (image.sprite != null) parts.Add("[" + image.sprite.name + "]");
                 if (image.color != Color.white) parts.Add("colour " + Hex(image.color));
                 if (go.transform.position != Vector3.zero) parts.Add(string.Format(Inv, "at ({0:0}, {1:0})", go.transform.position.x, go.transform.position.y));
+                float turned = Mathf.DeltaAngle(0, go.transform.eulerAngles.z);
+                if (Math.Abs(turned) >= 0.5f) parts.Add(string.Format(Inv, "turned {0:0}", turned));
             }
+            var line = go.GetComponent<LineRenderer>();
+            if (line != null && line.enabled) parts.Add("line of " + line.positionCount + " points");
             if (button != null) parts.Add(button.interactable ? "button" : "button [off]");
             if (slider != null) parts.Add(string.Format(Inv, "slider {0:0.00}", slider.normalizedValue));
             if (parts.Count > 0) Console.WriteLine(path + ": " + string.Join(" ", parts));
@@ -94,6 +101,15 @@ class Commands
                 Vector3 p = boat.transform.position;
                 Console.WriteLine(string.Format(Inv, "{0} {1} at ({2:0.0}, {3:0.0}) heading {4:0}", tag == "Player" ? "player" : "npc", boat.name, p.x, p.z, boat.transform.eulerAngles.y));
             }
+        // Cameras that render: a view's place and heading; a radar's size and where its icons (tagged Radar) sit in it.
+        foreach (Camera cam in UnityEngine.Object.FindObjectsOfType<Camera>().Where(c => c.enabled))
+        {
+            Vector3 p = cam.transform.position;
+            if (!cam.orthographic) Console.WriteLine(string.Format(Inv, "camera {0} at ({1:0.0}, {2:0.0}) heading {3:0}", cam.name, p.x, p.z, cam.transform.eulerAngles.y));
+            else Console.WriteLine(string.Format(Inv, "radar {0} size {1:0}: {2}", cam.name, cam.orthographicSize, string.Join(", ",
+                GameObject.FindGameObjectsWithTag("Radar").Select(i => (owner: i.transform.parent?.name ?? i.name, v: cam.WorldToViewportPoint(i.transform.position)))
+                    .Select(i => string.Format(Inv, "{0} ({1:0.00}, {2:0.00})", i.owner, i.v.x, i.v.y)))));
+        }
     }
 
     static string Hex(Color c)
@@ -109,10 +125,19 @@ class Commands
         return found;
     }
 
+    /// <summary>Clicks a button, or presses (pointer down and OnMouseDown, no drag) an object whose scripts take a press.</summary>
     static void Tap(string name, int n)
     {
-        Button button = Named(name, n, g => g.GetComponent<Button>() != null)?.GetComponent<Button>();
-        if (button == null) return;
+        GameObject go = Named(name, n, g => g.GetComponent<Button>() != null || g.GetComponents<MonoBehaviour>().Any(m => m is IPointerDownHandler
+            || m.GetType().GetMethod("OnMouseDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public) != null));
+        if (go == null) return;
+        Button button = go.GetComponent<Button>();
+        if (button == null)
+        {
+            Handler<IPointerDownHandler>(go)?.OnPointerDown(new PointerEventData { position = Input.mousePosition, pressPosition = Input.mousePosition });
+            Message(go, "OnMouseDown");
+            return;
+        }
         if (!button.interactable) Console.WriteLine(name + " is off");
         else button.onClick.Invoke();
     }
