@@ -12,5 +12,6 @@ static partial class SceneBuilders
         foreach (string name in Enum.GetNames(typeof(Scenes))) Engine.RegisterScene(name, () => { });
         Engine.RegisterScene(Scenes.MainMenu.ToString(), MainMenu);
         Engine.RegisterScene(Scenes.ScenarioSelection.ToString(), ScenarioSelection);
+        foreach (var scenario in ScenarioLayouts) Engine.RegisterScene(scenario.Key.ToString(), () => Scenario(scenario.Value));
     }
 }
