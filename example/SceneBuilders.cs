@@ -13,5 +13,7 @@ static partial class SceneBuilders
         Engine.RegisterScene(Scenes.MainMenu.ToString(), MainMenu);
         Engine.RegisterScene(Scenes.Content.ToString(), Content);
         Engine.RegisterScene(Scenes.Evaluation.ToString(), Evaluation);
+        Engine.RegisterScene(Scenes.ScenarioSelection.ToString(), ScenarioSelection);
+        foreach (var scenario in ScenarioLayouts) Engine.RegisterScene(scenario.Key.ToString(), () => Scenario(scenario.Value));
     }
 }
