@@ -85,20 +85,9 @@ static partial class SceneBuilders
         lockPanel.GetComponent<Image>().sprite = Sprite("Lock");
         var locked = lockPanel.AddComponent<LockedItem>();
         lockPanel.GetComponent<Button>().onClick.AddPersistentListener(locked, "Click");
-        locked.fullVersionPanel = FullVersionPanelPrefab();
+        locked.fullVersionPanel = FullVersionPanel();
         panel.lockPanel = lockPanel;
         return Prefab(panel.gameObject);
-    }
-
-    static GameObject FullVersionPanelPrefab()
-    {
-        GameObject panel = UI("FullVersionPanel", null, typeof(Image));
-        var script = panel.AddComponent<GetFullVersionPanel>();
-        Text(panel.transform, "Title", "FullVersionTitle");
-        Text(panel.transform, "Text", "FullVersionText");
-        Button(panel.transform, "GetButton", "FullVersionGet", script, "Click");
-        Button(panel.transform, "CloseButton", "Close", script, "closePanel");
-        return Prefab(panel);
     }
 
     static GameObject IndexRowPrefab()

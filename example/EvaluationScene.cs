@@ -54,21 +54,7 @@ static partial class SceneBuilders
         Button(confirmPanel.transform, "NoButton", "No", view, "cancelConfirmation");
         confirm.SetActive(false);
 
-        GameObject rate = Panel("RatePanel");
-        var rateApp = rate.AddComponent<RateApp>();
-        GameObject ask = UI("AskPanel", rate.transform);
-        Text(ask.transform, "Title", "RateTitle");
-        Text(ask.transform, "Text", "RateText");
-        Button(ask.transform, "StoreButton", "RateStore", rateApp, "GoToStore");
-        Button(ask.transform, "EmailButton", "RateEmail", rateApp, "SendEmail");
-        Button(ask.transform, "LaterButton", "RateLater", rateApp, "RateLater");
-        GameObject thanks = UI("ThankYouPanel", rate.transform);
-        Text(thanks.transform, "Text", "RateThanks");
-        Set(rateApp, "questionpanel", ask);
-        Set(rateApp, "thankYouPanel", thanks);
-        Set(rateApp, "emailAddress", "feedback@example.com");
-        Set(rateApp, "emailSubject", "Boating rules: my opinion");
-        Set(rateApp, "emailBody", "Hello, here is what I think of the app:");
+        GameObject rate = RatePanel(canvas.transform).gameObject;
 
         GameObject QuestionPrefab(string name, Type script, bool picture)
         {

@@ -78,7 +78,7 @@ public class EvaluationTests
             string o = HostRun.Run(data, Quiz("Category1Button", Topic1, 4) + "tap MenuButton;show;tap " + button + ";show;wait 3;show;tap MenuButton;wait 0.1;show");
 
             string[] screens = o.Split("analytics App Rate: ");
-            Assert.Contains("RatePanel/AskPanel/Title: \"Do you like the app?\"", screens[0]);
+            Assert.Contains("RatePanel/QuestionPanel/Title: \"Do you like the app?\"", screens[0]);
             Assert.DoesNotContain("ThankYouPanel", screens[0]);
             Assert.StartsWith(choice, screens[1]);
             if (url != null) Assert.Contains(url, o);

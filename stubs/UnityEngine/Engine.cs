@@ -23,7 +23,6 @@ namespace UnityEngine
         static double fixedAccumulator;
 
         public static string ActiveScene { get; private set; }
-        /// <summary>How many scene loads have happened (a reload of the same scene counts too).</summary>
         public static bool QuitRequested { get; internal set; }
 
         public static void RegisterScene(string name, Action build) => scenes[name] = build;
