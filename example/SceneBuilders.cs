@@ -14,6 +14,7 @@ static partial class SceneBuilders
         Engine.RegisterScene(Scenes.Content.ToString(), Content);
         Engine.RegisterScene(Scenes.Evaluation.ToString(), Evaluation);
         Engine.RegisterScene(Scenes.ScenarioSelection.ToString(), ScenarioSelection);
+        Engine.RegisterScene(Scenes.FirstTimeView.ToString(), FirstTimeView);
         foreach (var scenario in ScenarioLayouts) Engine.RegisterScene(scenario.Key.ToString(), () => Scenario(scenario.Value));
     }
 }
