@@ -88,6 +88,9 @@ class Commands
                 float turned = Mathf.DeltaAngle(0, go.transform.eulerAngles.z);
                 if (Math.Abs(turned) >= 0.5f) parts.Add(string.Format(Inv, "turned {0:0}", turned));
             }
+            // A UI object laid over part of its parent (a panel, the tutorial's frame): its anchors.
+            if (go.transform is RectTransform rt && rt.anchorMin != rt.anchorMax && (rt.anchorMin != Vector2.zero || rt.anchorMax != Vector2.one))
+                parts.Add(string.Format(Inv, "anchors ({0:0.00}, {1:0.00})-({2:0.00}, {3:0.00})", rt.anchorMin.x, rt.anchorMin.y, rt.anchorMax.x, rt.anchorMax.y));
             var line = go.GetComponent<LineRenderer>();
             if (line != null && line.enabled) parts.Add("line of " + line.positionCount + " points");
             if (button != null) parts.Add(button.interactable ? "button" : "button [off]");
@@ -100,11 +103,16 @@ class Commands
                 Vector3 p = boat.transform.position;
                 Console.WriteLine(string.Format(Inv, "{0} {1} at ({2:0.0}, {3:0.0}) heading {4:0}", tag == "Player" ? "player" : "npc", boat.name, p.x, p.z, boat.transform.eulerAngles.y));
             }
+        var outlines = Active().Select(a => a.go.GetComponent<cakeslice.Outline>()).Where(o => o != null).ToList();
+        if (outlines.Count > 0) Console.WriteLine("outlines on: " + string.Join(", ", outlines.Where(o => o.enabled).Select(o => o.name).DefaultIfEmpty("none")));
         // Cameras that render: a view's place and heading; a radar's size and where its icons (tagged Radar) sit in it.
         foreach (Camera cam in UnityEngine.Object.FindObjectsOfType<Camera>().Where(c => c.enabled))
         {
             Vector3 p = cam.transform.position;
-            if (!cam.orthographic) Console.WriteLine(string.Format(Inv, "camera {0} at ({1:0.0}, {2:0.0}) heading {3:0}", cam.name, p.x, p.z, cam.transform.eulerAngles.y));
+            float pitch = Mathf.DeltaAngle(0, cam.transform.eulerAngles.x);
+            var effect = cam.GetComponent<cakeslice.OutlineEffect>();
+            if (!cam.orthographic) Console.WriteLine(string.Format(Inv, "camera {0} at ({1:0.0}, {2:0.0}) heading {3:0}", cam.name, p.x, p.z, cam.transform.eulerAngles.y)
+                + (Math.Abs(pitch) >= 0.5f ? string.Format(Inv, " height {0:0} pitch {1:0}", p.y, pitch) : "") + (effect == null ? "" : effect.enabled ? " outline effect on" : " outline effect off"));
             else Console.WriteLine(string.Format(Inv, "radar {0} size {1:0}: {2}", cam.name, cam.orthographicSize, string.Join(", ",
                 GameObject.FindGameObjectsWithTag("Radar").Select(i => (owner: i.transform.parent?.name ?? i.name, v: cam.WorldToViewportPoint(i.transform.position)))
                     .Select(i => string.Format(Inv, "{0} ({1:0.00}, {2:0.00})", i.owner, i.v.x, i.v.y)))));
