@@ -155,6 +155,13 @@ public class ScenarioController : Controller
 		}
 	}
 		
+	public override void goToMainMenu()
+	{
+		// Time.timeScale survives scene loads, so normal speed is restored before leaving.
+		revertSlowDown();
+		base.goToMainMenu();
+	}
+
 	public void finishScenario ()
 	{			
 		revertSlowDown ();		

@@ -205,6 +205,11 @@ public class ScenarioFirstTimeController : Controller {
         changeScene((Scenes)System.Enum.Parse(typeof(Scenes), sceneName, true));
     }
 
+    public override void goToMainMenu() {
+        revertSlowDown();
+        base.goToMainMenu();
+    }
+
     public void finishScenario() {
         // Time.timeScale is global and survives scene loads, so normal speed is restored before
         // leaving.

@@ -141,4 +141,13 @@ public class ScenarioTests
         Assert.Equal("0", camera[4]);
         Assert.Equal("\"Right-of-Way Rules\"", Seen(output, "Canvas/MainScreen/Title:").Single());
     }
+
+    [Fact]
+    public void LeavingAPausedScenarioForTheMenuGivesTimeBack()
+    {
+        string output = HostRun.Run(Player(), Crossing + "tap TrainingButton;key Escape;tap QuizButton;tap Category1Button;key Escape;tap NoButton;wait 1;show");
+
+        Assert.DoesNotContain("ConfirmationPanel", output);
+        Assert.Contains("TrueFalseAnswers(Clone)/Answer1", output);
+    }
 }
