@@ -5,8 +5,8 @@ using Xunit;
 
 /// <summary>
 /// Jobs 7 and 8 through the host, then the rules under them. Each player starts from the bundled
-/// database with the tutorial marked seen (the tutorial is a later issue), so the menu's scenario
-/// button opens the selection.
+/// database with the tutorial marked seen (TutorialTests play it), so the menu's scenario button
+/// opens the selection.
 /// </summary>
 public class ScenarioTests
 {
