@@ -12,6 +12,7 @@ namespace Simulation
 
         void Awake()
         {
+            setTrailsQuality(GameManager.Instance.UserSettings.Quality.TrailsQuality);
         }
 
         /// <summary>
