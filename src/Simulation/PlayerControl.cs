@@ -190,13 +190,12 @@ namespace Simulation
 
         /// <summary>
         /// Rounds the speed, then switches the trail mode only when it enters a new band; each
-        /// branch skips the band it is already in. The Reverse check compares against None rather
-        /// than Reverse, so it fires again on every reverse step.
+        /// branch skips the band it is already in.
         /// </summary>
         void setSpeed(float currentSpeed)
         {
             currentSpeed = Mathf.Round(currentSpeed);
-            if (currentVelocity != Velocity.None &&
+            if (currentVelocity != Velocity.Reverse &&
                 dicSpeeds[Velocity.Reverse] <= currentSpeed && currentSpeed < dicSpeeds[Velocity.Stopped] * -1)
             {
                 currentVelocity = Velocity.Reverse;
