@@ -2,10 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using PigeonCoopToolkit.Effects.Trails;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using UnityStandardAssets.Water;
 
 /// <summary>
 /// The typed commands: show, tap, key, wait, slide, drag, pinch and quit. Each but quit runs one
@@ -92,6 +94,15 @@ class Commands
             if (line != null && line.enabled) parts.Add("line of " + line.positionCount + " points");
             if (button != null) parts.Add(button.interactable ? "button" : "button [off]");
             if (slider != null) parts.Add(string.Format(Inv, "slider {0:0.00}", slider.normalizedValue));
+            var group = go.GetComponent<CanvasGroup>();
+            if (group != null && group.alpha < 1) parts.Add(string.Format(Inv, "alpha {0:0.00}", group.alpha));
+            var trail = go.GetComponent<Trail>();
+            if (trail != null) parts.Add(!trail.enabled ? "trail [off]" : string.Format(Inv, "trail {0} lifetime {1:0.0}", trail.Emit ? "emitting" : "idle", trail.TrailData.Lifetime));
+            var water = go.GetComponent<Water>();
+            if (water != null) parts.Add("water " + water.waterMode + " " + water.textureSize);
+            var mesh = go.GetComponent<MeshRenderer>();
+            if (mesh != null) parts.Add(mesh.enabled ? "mesh on" : "mesh off");
+            if (go.GetComponent<AudioSource>()?.isPlaying == true) parts.Add("audio on");
             if (parts.Count > 0) Console.WriteLine(path + ": " + string.Join(" ", parts));
         }
         foreach (string tag in new[] { "Player", "NPC" })
