@@ -4,12 +4,14 @@ using Simulation;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityStandardAssets.Water;
 using static Kit;
 
 /// <summary>A scenario scene's own layout (world metres, headings in degrees, the player starting at
 /// the origin heading north, +z): the timer's seconds (the data's TIME), the NPC's start, heading,
-/// speed in knots and waypoints, and the goal.</summary>
-record ScenarioLayout(int Time, Vector3 Npc, float NpcHeading, float NpcSpeed, Vector3[] Route, Vector3 Goal);
+/// speed in knots and waypoints, the goal, and the scenario's boat model (the player the NPC's
+/// HideAtDistance measures from).</summary>
+record ScenarioLayout(int Time, Vector3 Npc, float NpcHeading, float NpcSpeed, Vector3[] Route, Vector3 Goal, string Model = "Yacht");
 
 static partial class SceneBuilders
 {
@@ -18,16 +20,17 @@ static partial class SceneBuilders
     static readonly Dictionary<Scenes, ScenarioLayout> ScenarioLayouts = new Dictionary<Scenes, ScenarioLayout>
     {
         [Scenes.Crossing] = new ScenarioLayout(120, new Vector3(100, 0, 250), 270, 15,
-            new[] { new Vector3(-100, 0, 250), new Vector3(-500, 0, 250) }, new Vector3(0, 0, 450)),
+            new[] { new Vector3(-100, 0, 250), new Vector3(-500, 0, 250) }, new Vector3(0, 0, 450), "Yacht"),
         [Scenes.Overtaking] = new ScenarioLayout(150, new Vector3(25, 0, 80), 0, 8,
-            new[] { new Vector3(25, 0, 400), new Vector3(25, 0, 900) }, new Vector3(0, 0, 500)),
+            new[] { new Vector3(25, 0, 400), new Vector3(25, 0, 900) }, new Vector3(0, 0, 500), "Motorboat"),
     };
 
     /// <summary>The objects a scenario's scripts share, for the panels built after the world.</summary>
     class ScenarioWorld
     {
         public Transform Goal;
-        public GameObject BackCamera, VisualHelps;
+        public GameObject BackCamera, VisualHelps, Npc;
+        public List<GameObject> Boats = new List<GameObject>();
         public Camera RadarCamera;
         public ColliderTrigger Ending, Recommended, RecommendedWarning;
     }
@@ -55,6 +58,9 @@ static partial class SceneBuilders
         Set(optionsHandler, "_closeButton", Button(optionsPanel.transform, "ResumeButton", "OptionsResume"));
         Button(optionsPanel.transform, "ExitButton", "OptionsExit", view, "askConfirmation");
         Set(optionsHandler, "_animPanel", optionsPanel);
+        var body = (RectTransform)UI("Body", optionsPanel.transform).transform;
+        (body.anchorMin, body.anchorMax) = (new Vector2(0, 0.2f), new Vector2(1, 0.8f));
+        options.AddComponent<CoolAppearence>();
         Set(view, "_optionsPanel", options);
 
         GameObject confirm = UI("ConfirmExitPanel", canvas.transform, typeof(CanvasGroup));
@@ -68,6 +74,7 @@ static partial class SceneBuilders
         Set(view, "_scenarioEndingCollider", world.Ending);
         Set(view, "_recommendedBoundsCollider", world.Recommended);
         Set(view, "_recommendedBoundsWarningCollider", world.RecommendedWarning);
+        ScenarioHazards(layout, world, canvas.transform.Find("HUD"));
     }
 
     /// <summary>The goal, the player boat models of the data (the controller keeps the scenario's),
@@ -93,7 +100,8 @@ static partial class SceneBuilders
             var navigation = boat.GetComponent<Navigation>();
             navigation.yachtAudio = boat.GetComponent<AudioSource>();
             navigation.waterTrailsParent = Obj("WaterTrails", boat.transform).transform;
-            boat.GetComponent<TrailsControllerPlayer>().waterTrails = new List<Trail>();
+            Trails(boat, navigation.waterTrailsParent);
+            world.Boats.Add(boat);
             playerAudios.Add(navigation.yachtAudio);
             GameObject back = Obj("BackPoint", boat.transform);
             back.tag = "BackPoint";
@@ -110,7 +118,8 @@ static partial class SceneBuilders
         npc.transform.localScale = Vector3.one * 0.05f;
         npc.GetComponent<BoxCollider>().isTrigger = true;
         npc.GetComponent<BoxCollider>().size = new Vector3(80, 60, 240);
-        npc.GetComponent<TrailsControllerNPC>().waterTrails = new List<Trail>();
+        Trails(npc, Obj("WaterTrails", npc.transform).transform);
+        world.Npc = npc;
         RadarIcon(npc.transform);
         GameObject route = Obj("NPCRoute", null, typeof(LineRenderer));
         var waypoints = new List<GameObject>();
@@ -133,13 +142,17 @@ static partial class SceneBuilders
         follow.target = npc.transform;
         follow.offset = new Vector3(0, 8, 0);
 
-        // Issue 7 gives these their colliders (ScenarioView wires their enter and exit).
-        world.Recommended = Obj("RecommendedArea", null, typeof(ColliderTrigger)).GetComponent<ColliderTrigger>();
-        world.RecommendedWarning = Obj("RecommendedWarningArea", null, typeof(ColliderTrigger)).GetComponent<ColliderTrigger>();
+        // The course's corridor (ScenarioView wires their enter and exit): leaving the inner one
+        // warns, leaving the outer one ends the run.
+        float g = layout.Goal.z;
+        world.Recommended = Zone(Obj("RecommendedArea", null, typeof(ColliderTrigger)), -60, 60, -100, g + 100).GetComponent<ColliderTrigger>();
+        world.RecommendedWarning = Zone(Obj("RecommendedWarningArea", null, typeof(ColliderTrigger)), -40, 40, -100, g + 100).GetComponent<ColliderTrigger>();
 
         world.VisualHelps = Obj("VisualHelps", null);
         world.VisualHelps.tag = "VisualHelp";
         Image(world.VisualHelps.transform, "CourseArrow", Sprite("CourseArrow")).transform.position = layout.Goal * 0.5f + Vector3.up;
+        DirectionArrows(world.VisualHelps.transform, layout.Goal);
+        Obj("Water", null, typeof(Water), typeof(WaterQualityController));
 
         world.BackCamera = Obj("BackCamera", null, typeof(Camera), typeof(AudioSource), typeof(CameraController));
         var cameraController = world.BackCamera.GetComponent<CameraController>();

@@ -14,7 +14,7 @@ public class ScenarioTests
     const string Overtaking = "tap ScenariosButton;tap MotorButton;tap ScenarioItem(Clone) 2;tap TrainingButton;tap StartButton;";
     const string Names = "Canvas/ScenariosPanel/Content/ScenarioItem(Clone)/Name:";
 
-    static string Player(int runs = 0)
+    internal static string Player(int runs = 0)
     {
         string data = HostRun.NewDataFolder();
         File.Copy(Path.Combine(AppContext.BaseDirectory, "StreamingAssets", "ManiobrasRIPAFREE.db"), Path.Combine(data, "ManiobrasRIPAFREE.db"));
@@ -23,7 +23,7 @@ public class ScenarioTests
     }
 
     /// <summary>What follows the prefix on each line `show` printed with it, in order.</summary>
-    static string[] Seen(string output, string prefix)
+    internal static string[] Seen(string output, string prefix)
         => output.Split('\n').Where(l => l.StartsWith(prefix)).Select(l => l.Substring(prefix.Length).Trim()).ToArray();
 
     [Fact]
@@ -101,7 +101,8 @@ public class ScenarioTests
     [Fact]
     public void TheTimerCountsDownAsMinutesAndSecondsAndRunningOutEndsTheRun()
     {
-        string output = HostRun.Run(Player(), Overtaking + "show;wait 5;show;wait 142.5;show;wait 5;show;tap PlayAgainButton;show");
+        // The idle boat also loses 10 s at its tenth slow second (BadManeuverLowSpeed).
+        string output = HostRun.Run(Player(), Overtaking + "show;wait 5;show;wait 132.5;show;wait 5;show;tap PlayAgainButton;show");
 
         string[] timer = Seen(output, "Canvas/HUD/TimerText:");
         Assert.Equal("\"2:30\"", timer[0]);
