@@ -50,7 +50,7 @@ static partial class SceneBuilders
         frame.raycastTarget = false;
         frame.gameObject.SetActive(false);
 
-        Set(view, "_initPanel", FirstTimeInitPanel(canvas.transform));
+        Set(view, "_initPanel", InitPanel<InitPanelHandlerFirstTime>(canvas.transform));
         GameObject warning = UI("WarningPanel", canvas.transform, typeof(CanvasGroup));
         Text(warning.transform, "Text", "WarningPanelText");
         Set(view, "_warningPanel", warning);
@@ -99,17 +99,5 @@ static partial class SceneBuilders
         rt.offsetMin = rt.offsetMax = Vector2.zero;
         foreach (Transform h in holds) h.SetParent(rt, true);
         return rt;
-    }
-
-    /// <summary>The briefing, with the tutorial's handler (InitPanelHandlerFirstTime).</summary>
-    static GameObject FirstTimeInitPanel(Transform canvas)
-    {
-        var (root, panel) = FadingPanel("InitPanel", canvas);
-        var handler = root.AddComponent<InitPanelHandlerFirstTime>();
-        Set(handler, "_headerText", Text(panel.transform, "Title", ""));
-        Set(handler, "_initText", Text(panel.transform, "Description", ""));
-        Set(handler, "_initButton", Button(panel.transform, "StartButton", "ScenarioStart"));
-        Set(handler, "_animPanel", panel);
-        return root;
     }
 }

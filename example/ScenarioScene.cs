@@ -45,7 +45,7 @@ static partial class SceneBuilders
         var view = canvas.AddComponent<ScenarioView>();
         Set(controller, "_availableTime", layout.Time);
         canvas.GetComponent<Timer>().timerText = ScenarioHud(canvas.transform, world, view);
-        Set(view, "_initPanel", InitPanel(canvas.transform));
+        Set(view, "_initPanel", InitPanel<InitPanelHandler>(canvas.transform));
         Set(view, "_infoPanel", InfoPanel(canvas.transform));
         Set(view, "_resultsPanel", ResultsPanel(canvas.transform, view));
         GameObject warning = UI("WarningPanel", canvas.transform, typeof(CanvasGroup));
@@ -219,10 +219,11 @@ static partial class SceneBuilders
         return timer;
     }
 
-    static GameObject InitPanel(Transform canvas)
+    /// <summary>The briefing, with its handler (InitPanelHandler, or the tutorial's).</summary>
+    static GameObject InitPanel<T>(Transform canvas) where T : MonoBehaviour
     {
         var (root, panel) = FadingPanel("InitPanel", canvas);
-        var handler = root.AddComponent<InitPanelHandler>();
+        var handler = root.AddComponent<T>();
         Set(handler, "_headerText", Text(panel.transform, "Title", ""));
         Set(handler, "_initText", Text(panel.transform, "Description", ""));
         Set(handler, "_initButton", Button(panel.transform, "StartButton", "ScenarioStart"));
