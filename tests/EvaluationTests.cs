@@ -104,12 +104,12 @@ public class EvaluationTests
     }
 
     [Fact]
-    public void GradesAreBadUpToOneRightRegularUpToThreeGoodFromFourWithUnansweredWrong()
+    public async Task GradesAreBadUpToOneRightRegularUpToThreeGoodFromFourWithUnansweredWrong()
     {
         var expected = new[] { ("Bad", "BadIcon", "Keep studying", false), ("Bad", "RegularIcon", "Not bad", true),
             ("Good", "RegularIcon", "Not bad", true), ("Good", "ExcellentIcon", "Well done", true) };
-        string[] outputs = Task.WhenAll(Enumerable.Range(1, 4).Select(right =>
-            Task.Run(() => HostRun.Run(HostRun.NewDataFolder(), Quiz("Category1Button", Topic1, right) + "show")))).Result;
+        string[] outputs = await Task.WhenAll(Enumerable.Range(1, 4).Select(right =>
+            Task.Run(() => HostRun.Run(HostRun.NewDataFolder(), Quiz("Category1Button", Topic1, right) + "show"))));
         for (int i = 0; i < 4; i++)
         {
             var (sound, icon, advice, ad) = expected[i];
