@@ -51,21 +51,7 @@ static partial class SceneBuilders
         frame.gameObject.SetActive(false);
 
         Set(view, "_initPanel", InitPanel<InitPanelHandlerFirstTime>(canvas.transform));
-        GameObject warning = UI("WarningPanel", canvas.transform, typeof(CanvasGroup));
-        Text(warning.transform, "Text", "WarningPanelText");
-        Set(view, "_warningPanel", warning);
-        var (options, optionsPanel) = FadingPanel("OptionsPanel", canvas.transform);
-        var optionsHandler = options.AddComponent<OptionsPanelHandlerFirstTime>();
-        Text(optionsPanel.transform, "Title", "OptionsTitle");
-        Set(optionsHandler, "_closeButton", Button(optionsPanel.transform, "ResumeButton", "OptionsResume"));
-        Button(optionsPanel.transform, "ExitButton", "OptionsExit", view, "askConfirmation");
-        Set(optionsHandler, "_animPanel", optionsPanel);
-        Set(view, "_optionsPanel", options);
-        GameObject confirm = UI("ConfirmExitPanel", canvas.transform, typeof(CanvasGroup));
-        Text(confirm.transform, "Question", "ScenarioExitQuestion");
-        Button(confirm.transform, "YesButton", "Yes", controller, "goToMainMenu");
-        Button(confirm.transform, "NoButton", "No", view, "cancelExit");
-        Set(view, "_confirmExitPanel", confirm);
+        ScenarioPanels<OptionsPanelHandlerFirstTime>(canvas.transform, view, controller);
 
         // The 3D objects a step outlines (their Outline off until then); the route line is the NPC's.
         GameObject.Find("NPCRoute").name = "LineRenderer";

@@ -48,26 +48,10 @@ static partial class SceneBuilders
         Set(view, "_initPanel", InitPanel<InitPanelHandler>(canvas.transform));
         Set(view, "_infoPanel", InfoPanel(canvas.transform));
         Set(view, "_resultsPanel", ResultsPanel(canvas.transform, view));
-        GameObject warning = UI("WarningPanel", canvas.transform, typeof(CanvasGroup));
-        Text(warning.transform, "Text", "WarningPanelText");
-        Set(view, "_warningPanel", warning);
-
-        var (options, optionsPanel) = FadingPanel("OptionsPanel", canvas.transform);
-        var optionsHandler = options.AddComponent<OptionsPanelHandler>();
-        Text(optionsPanel.transform, "Title", "OptionsTitle");
-        Set(optionsHandler, "_closeButton", Button(optionsPanel.transform, "ResumeButton", "OptionsResume"));
-        Button(optionsPanel.transform, "ExitButton", "OptionsExit", view, "askConfirmation");
-        Set(optionsHandler, "_animPanel", optionsPanel);
-        var body = (RectTransform)UI("Body", optionsPanel.transform).transform;
+        GameObject options = ScenarioPanels<OptionsPanelHandler>(canvas.transform, view, controller);
+        var body = (RectTransform)UI("Body", options.transform.Find("Panel")).transform;
         (body.anchorMin, body.anchorMax) = (new Vector2(0, 0.2f), new Vector2(1, 0.8f));
         options.AddComponent<CoolAppearence>();
-        Set(view, "_optionsPanel", options);
-
-        GameObject confirm = UI("ConfirmExitPanel", canvas.transform, typeof(CanvasGroup));
-        Text(confirm.transform, "Question", "ScenarioExitQuestion");
-        Button(confirm.transform, "YesButton", "Yes", controller, "goToMainMenu");
-        Button(confirm.transform, "NoButton", "No", view, "cancelExit");
-        Set(view, "_confirmExitPanel", confirm);
         RatePanel(canvas.transform);
 
         Set(view, "_visualHelps", world.VisualHelps);
@@ -217,6 +201,30 @@ static partial class SceneBuilders
         Set(notifications, "_seriousFailIcon", Sprite("SeriousFailIcon"));
         Set(view, "_notificationHandler", notifications);
         return timer;
+    }
+
+    /// <summary>The warning panel, the options panel (with its handler, given back) and the exit
+    /// confirmation that a scenario's view holds.</summary>
+    static GameObject ScenarioPanels<T>(Transform canvas, View view, Controller controller) where T : MonoBehaviour
+    {
+        GameObject warning = UI("WarningPanel", canvas, typeof(CanvasGroup));
+        Text(warning.transform, "Text", "WarningPanelText");
+        Set(view, "_warningPanel", warning);
+
+        var (options, optionsPanel) = FadingPanel("OptionsPanel", canvas);
+        var optionsHandler = options.AddComponent<T>();
+        Text(optionsPanel.transform, "Title", "OptionsTitle");
+        Set(optionsHandler, "_closeButton", Button(optionsPanel.transform, "ResumeButton", "OptionsResume"));
+        Button(optionsPanel.transform, "ExitButton", "OptionsExit", view, "askConfirmation");
+        Set(optionsHandler, "_animPanel", optionsPanel);
+        Set(view, "_optionsPanel", options);
+
+        GameObject confirm = UI("ConfirmExitPanel", canvas, typeof(CanvasGroup));
+        Text(confirm.transform, "Question", "ScenarioExitQuestion");
+        Button(confirm.transform, "YesButton", "Yes", controller, "goToMainMenu");
+        Button(confirm.transform, "NoButton", "No", view, "cancelExit");
+        Set(view, "_confirmExitPanel", confirm);
+        return options;
     }
 
     /// <summary>The briefing, with its handler (InitPanelHandler, or the tutorial's).</summary>
