@@ -12,7 +12,6 @@ namespace UnityEngine.UI.Extensions
         [System.NonSerialized] int _currentPage;
         [System.NonSerialized] Vector2 _dragStart;
 
-        public int CurrentPage => _currentPage;
         int Pages => GetComponent<ScrollRect>().content.childCount;
 
         public void ChangePage(int page)

@@ -279,7 +279,6 @@ namespace UnityEngine
         public List<AnimatorState> states = new List<AnimatorState>();
         [NonSerialized] AnimatorState current;
         [NonSerialized] float time;
-        [NonSerialized] readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
         /// <summary>Host side: the state, its length in seconds and the method its end event calls.</summary>
         public void AddState(string name, float length, string endEvent = null)
@@ -295,10 +294,8 @@ namespace UnityEngine
         /// <summary>A true bool moves to the state of the same name, as the host's transitions do.</summary>
         public void SetBool(string name, bool value)
         {
-            bools[name] = value;
             if (value && states.Any(s => s.name == name)) Play(name);
         }
-        public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { length = current?.length ?? 0 };
 

@@ -107,7 +107,6 @@ namespace UnityEngine
     {
         public static bool isDebugBuild { get; set; } = true;
         public static void Log(object message) => Console.Error.WriteLine(message);
-        public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
         public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
         public static void LogException(Exception exception) => Console.Error.WriteLine("Exception: " + exception);
         public static void DrawLine(Vector3 start, Vector3 end) { }

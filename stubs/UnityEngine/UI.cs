@@ -14,7 +14,6 @@ namespace UnityEngine
         [SerializeField] float m_Alpha = 1f;
         public float alpha { get => m_Alpha; set => m_Alpha = Mathf.Clamp01(value); }
         public bool interactable = true;
-        public bool blocksRaycasts = true;
     }
 
     [Serializable]
@@ -86,7 +85,6 @@ namespace UnityEngine.UI
     {
         public RectTransform content;
         public bool horizontal = true;
-        public bool vertical = true;
         public void StopMovement() { }
     }
 
@@ -155,7 +153,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
         /// <summary>Drops the listeners code added; the Inspector's stay.</summary>
         public void RemoveAllListeners() => listeners.Clear();
         public void Invoke()
@@ -169,7 +166,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
         public void RemoveAllListeners() => listeners.Clear();
         public void Invoke(T0 arg0)
         {
