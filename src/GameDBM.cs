@@ -63,11 +63,12 @@ public class GameDBM {
                 dbconnNew = null;
 
                 dbconnCurrent.Dispose();
+                dbconnCurrent = null;
+                connDB = "URI=file:" + filepath;
             }
         }
 
-        // After an upgrade the disposed old connection is still set, so this check does not
-        // replace it, and later queries go to that disposed object.
+        // After an upgrade the disposed old connection is replaced by one to the moved-in file.
         if(dbconnCurrent == null) {
             dbconnCurrent = new SqliteConnection(connDB);
         }

@@ -1,5 +1,6 @@
 // Stand-in for Mono.Data.Sqlite's connection: hands on to Microsoft.Data.Sqlite, turning Mono's
-// "URI=file:PATH" into "Data Source=PATH" with pooling off, so every Open reaches the file as it is now.
+// "URI=file:PATH" into "Data Source=PATH" with pooling off, so every Open reaches the file as it is now;
+// a disposed connection does not open again.
 using System;
 using System.Data;
 
@@ -8,6 +9,7 @@ namespace Mono.Data.Sqlite
     public class SqliteConnection : IDisposable
     {
         readonly Microsoft.Data.Sqlite.SqliteConnection inner;
+        bool disposed;
 
         public SqliteConnection(string connectionString)
         {
@@ -16,9 +18,17 @@ namespace Mono.Data.Sqlite
         }
 
         public ConnectionState State => inner.State;
-        public void Open() => inner.Open();
+        public void Open()
+        {
+            if (disposed) throw new ObjectDisposedException(nameof(SqliteConnection));
+            inner.Open();
+        }
         public void Close() => inner.Close();
         public IDbCommand CreateCommand() => inner.CreateCommand();
-        public void Dispose() => inner.Close();
+        public void Dispose()
+        {
+            inner.Close();
+            disposed = true;
+        }
     }
 }
