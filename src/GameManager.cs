@@ -111,7 +111,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     void Awake()
     {
-        if (_instance == null)
+        if (_instance == null || _instance == this)
         {
             _instance = this;
             DontDestroyOnLoad(this);
