@@ -89,6 +89,11 @@ public class NotificationHandler : MonoBehaviour {
             yield return new WaitForSeconds(1f);
         }
 
+        // A notification that clear() has already removed and destroyed ends here.
+        Notification live;
+        if (!_notifications.TryGetValue(not.Text, out live) || live != not)
+            yield break;
+
         // The entry is removed before the exit animation plays, so a push during the exit starts a
         // new notification.
         _notifications.Remove(not.Text);
