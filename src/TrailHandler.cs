@@ -128,8 +128,8 @@ public class TrailHandler : MonoBehaviour{
     }
 
     /// <summary>
-    /// Moves the lifetime toward toSize in ten steps of 0.25 s each. Going from 1 to 3 steps by 0.2
-    /// per step. When the values are equal, pace is 0 and the loop exits at once.
+    /// Moves the lifetime toward toSize in ten steps of 0.25 s each, ending on toSize. Going from 1
+    /// to 3 steps by 0.2 per step. When the values are equal, pace is 0 and the loop exits at once.
     /// </summary>
     private IEnumerator changeLifeTime(PCTrailRendererData trail, float toSize)
     {
@@ -142,6 +142,7 @@ public class TrailHandler : MonoBehaviour{
             yield return new WaitForSeconds(0.25f);
             i += pace;
         }
+        trail.Lifetime = toSize;
     }
 
     /// <summary>

@@ -125,7 +125,7 @@ public class HazardTests
     [Fact]
     public void TrailsFollowTheSpeedBands()
     {
-        string output = Run(Crossing + "wait 0.5;show;slide Lever 0.7;wait 5;show;slide Lever 1;wait 4;show;slide Lever 0.6;wait 6;show;slide Lever 0;wait 6;show");
+        string output = Run(Crossing + "wait 0.5;show;slide Lever 0.7;wait 5;show;slide Lever 1;wait 4;show;slide Lever 0.6;wait 7;show;slide Lever 0;wait 6;show");
 
         // Lifetimes per band (stopped, fast, top, slow, reverse) of the back, inner and outer trails; 0: idle.
         float[][] bands = { new[] { 0f, 0, 0 }, new[] { 2f, 0.5f, 1 }, new[] { 3f, 1, 2 }, new[] { 1f, 0, 0 }, new[] { 0.5f, 0, 0 } };
@@ -136,7 +136,7 @@ public class HazardTests
             for (int b = 0; b < bands.Length; b++)
             {
                 Assert.StartsWith(bands[b][t] > 0 ? "trail emitting" : "trail idle", seen[b]);
-                if (bands[b][t] > 0) Assert.InRange(float.Parse(seen[b].Split(' ').Last(), CultureInfo.InvariantCulture), bands[b][t] - 0.25f, bands[b][t] + 0.25f);
+                if (bands[b][t] > 0) Assert.EndsWith("lifetime " + bands[b][t].ToString("0.0", CultureInfo.InvariantCulture), seen[b]);
             }
         }
         Assert.All(Seen(output, "VisualHelps/DirectionArrows:"), l => Assert.Equal("line of 9 points", l));
