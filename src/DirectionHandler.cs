@@ -51,8 +51,8 @@ public class DirectionHandler : MonoBehaviour
 
         _tf.eulerAngles = new Vector3(90, _tf.eulerAngles.y, _tf.eulerAngles.z);
 
-        // Changing the shared material's offset moves every arrow using it.
-        _arrowMaterial = _lr.sharedMaterial;
+        // The renderer's own copy of the material, so this arrow's offset moves no other arrow.
+        _arrowMaterial = _lr.material;
 
         StartCoroutine(animateArrows());
     }

@@ -187,7 +187,18 @@ namespace UnityEngine
         [SerializeField] bool m_Enabled = true;
         public bool enabled { get => m_Enabled; set => m_Enabled = value; }
         public Material sharedMaterial;
-        public Material material { get => sharedMaterial; set => sharedMaterial = value; }
+        [NonSerialized] Material instance;
+        /// <summary>This renderer's own copy of the shared material, made on first use.</summary>
+        public Material material
+        {
+            get
+            {
+                if (sharedMaterial != null && sharedMaterial != instance)
+                    sharedMaterial = instance = new Material(sharedMaterial);
+                return sharedMaterial;
+            }
+            set => sharedMaterial = value;
+        }
         public Rendering.ShadowCastingMode shadowCastingMode = Rendering.ShadowCastingMode.On;
         public bool receiveShadows = true;
         public MotionVectorGenerationMode motionVectorGenerationMode;
@@ -221,6 +232,14 @@ namespace UnityEngine
     {
         public Vector2 mainTextureScale = Vector2.one;
         public Vector2 mainTextureOffset;
+
+        public Material() { }
+        public Material(Material source)
+        {
+            name = source.name + " (Instance)";
+            mainTextureScale = source.mainTextureScale;
+            mainTextureOffset = source.mainTextureOffset;
+        }
     }
 
     /// <summary>A sprite asset: only its name matters here (art is blank).</summary>
