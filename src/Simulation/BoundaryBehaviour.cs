@@ -64,8 +64,8 @@ namespace Simulation
             Navigation playerNavigation = otherGameObject.GetComponent<Navigation>();
 
             // A boat in reverse gets its throttle lever set forward to 0.7 so it sails back into
-            // the area.
-            bool goingBackward = playerNavigation.currentSpeed < 0f;
+            // the area; a boat without Navigation (an NPC) has no lever.
+            bool goingBackward = playerNavigation != null && playerNavigation.currentSpeed < 0f;
             if (goingBackward)
             {
                 Slider lever = GameObject.FindGameObjectWithTag("leverSprite").GetComponent<Slider>();
