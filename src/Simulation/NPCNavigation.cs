@@ -115,7 +115,9 @@ namespace Simulation
             if (_lineRenderer != null && _lineRenderer.enabled)
                 _lineRenderer.SetPosition(0, new Vector3(_tf.position.x, 1, _tf.position.z));
             
-            // nextWaypoint is only set when waypoints exist, so this line needs a non-empty list.
+            // nextWaypoint is only set when waypoints exist; without one the direction collider stays.
+            if (nextWaypoint == null)
+                return;
             float newDistance = Mathf.Abs(Vector3.Distance(nextWaypoint.GetComponent<Transform>().position,
 	            new Vector3(_tf.position.x, _boatYPos, _tf.position.z)));
 			//Cast new collider for direction line
