@@ -55,9 +55,9 @@ public class Rotation : MonoBehaviour {
                 xAngle = xAngTemp + (secondpoint.x - firstpoint.x) * 180 / Screen.width;
                 _tfCamera.rotation = Quaternion.Euler(_tfCamera.eulerAngles.x, xAngle, 0);
             }
-            else
+            else if (Input.GetTouch(0).phase == TouchPhase.Began)
             {
-                // Two non-move touch phases within 0.35 s act as a double tap and turn auto-follow
+                // Two touches that begin within 0.35 s act as a double tap and turn auto-follow
                 // back on.
                 if (Time.time - _timerClick <= _clickThreshold)
                 {
