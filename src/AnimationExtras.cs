@@ -5,6 +5,11 @@ public class AnimationExtras : MonoBehaviour {
 
 	private float lastRealTime;
 	private ArrayList states = new ArrayList();
+
+	void Start ()
+	{
+		lastRealTime = Time.realtimeSinceStartup;
+	}
 	
 	/// <summary>
 	/// Advances the animation on real time, so it keeps playing while Time.timeScale is zero.
@@ -16,7 +21,7 @@ public class AnimationExtras : MonoBehaviour {
 	
 	void Update () 
 	{
-		for (int i = 0; i < states.Count; i++ )
+		for (int i = states.Count - 1; i >= 0; i-- )
 		{
 			AnimationState state = (AnimationState)states[i];
 			state.weight = 1.0f;
@@ -26,8 +31,7 @@ public class AnimationExtras : MonoBehaviour {
 			state.time += Time.realtimeSinceStartup - lastRealTime; 
 			if (state.time >= state.length) 
 			{
-				// Removing while looping forward shifts the next state into slot i, so that state
-				// is not advanced this frame.
+				// The loop runs backward, so removing this state skips none of the others.
 				states.Remove(state);
 			}
 		}
