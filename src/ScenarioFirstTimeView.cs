@@ -174,12 +174,14 @@ public class ScenarioFirstTimeView : View {
         float timeStartedLerping = Time.realtimeSinceStartup;
         while (tf.position != targetPos && tf.rotation != targetRotQ) {
             float timeSinceStarted = Time.realtimeSinceStartup - timeStartedLerping;
-            // t grows by 0.75 per real second, so the move takes about 1.33 s. Lerp clamps t at 1
-            // and lands exactly on the target.
+            // t grows by 0.75 per real second, so the move takes about 1.33 s. Lerp clamps t at 1.
             tf.position = Vector3.Lerp(originPos, targetPos, timeSinceStarted * 0.75f);
             tf.rotation = Quaternion.Lerp(originRot, targetRotQ, timeSinceStarted * 0.75f);
             yield return new WaitForSecondsRealtime(0.01f);
         }
+        // The loop ends once either one counts as equal, so the camera is put on the target.
+        tf.position = targetPos;
+        tf.rotation = targetRotQ;
 
         // The outline effect and the sky ball change only after the camera has arrived.
         _nextStep.interactable = true;
