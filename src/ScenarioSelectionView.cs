@@ -31,8 +31,8 @@ public class ScenarioSelectionView : View {
         set
         {
             _currentSelected = value;
-            _trainingButton.interactable = true;
-            _practiceButton.interactable = true;
+            _trainingButton.interactable = value != null;
+            _practiceButton.interactable = value != null;
         }
     }
 
