@@ -232,6 +232,8 @@ public class ScenarioView : View
     /// later, while the controller result fills the panel in this same call.
     /// </summary>
     void handleScenarioCompletion() {
+        StopCoroutine("animateWarning");
+        _warningPanel.SetActive(false);
         GetComponent<AudioSource>().Play();
         // The yacht sound is turned almost to silence rather than stopped.
         _yachtAudio.volume = 0.005f;
