@@ -54,9 +54,9 @@ namespace Simulation
 			float rotation = (current_Angle - _startAngle) * speed;
 
 			// Catches the atan2 wraparound at +/-180 degrees. Because speed is -1, a raw jump of
-			// -350 becomes 350, and subtracting 360 gives -10.
+			// -350 becomes 350, and subtracting 360 gives -10; a raw 350 gives 10 the other way.
 			if (Mathf.Abs(rotation) >= 100)
-				rotation -= 360f;
+				rotation -= 360f * Mathf.Sign(rotation);
 
 			rotate(rotation);
 			_startAngle = current_Angle;
