@@ -115,7 +115,7 @@ public class Quality{
 
         // On mobile, high quality still keeps antialiasing off.
         if (!Application.isMobilePlatform)
-            QualitySettings.antiAliasing = 1;
+            QualitySettings.antiAliasing = 2;
         else
             QualitySettings.antiAliasing = 0;
 
