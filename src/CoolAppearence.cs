@@ -8,6 +8,8 @@ public class CoolAppearence : MonoBehaviour
     private RectTransform _rtBody;
 
     private int count;
+    private float oriAnchorMinY;
+    private float oriAnchorMaxY;
     void Start()
     {
         
@@ -21,14 +23,17 @@ public class CoolAppearence : MonoBehaviour
         // Expects a child at Panel/Body that is a RectTransform; otherwise _rtBody is null.
         _rtBody = transform.FindChild("Panel/Body") as RectTransform;
         if (count == 0)
+        {
             count++;
+            // The authored anchors, which each grow returns to even after one was cut short.
+            oriAnchorMinY = _rtBody.anchorMin.y;
+            oriAnchorMaxY = _rtBody.anchorMax.y;
+        }
         else
             StartCoroutine(coolApp());
     }
 
     IEnumerator coolApp() {
-        float oriAnchorMinY = _rtBody.anchorMin.y;
-        float oriAnchorMaxY = _rtBody.anchorMax.y;
         // The body collapses to the middle of its anchors, then grows back in about ten frames;
         // e.g. anchors 0.2 to 0.8 start at 0.5 with a step of 0.03.
         float midPoint = oriAnchorMinY + (oriAnchorMaxY - oriAnchorMinY) / 2.0f;
