@@ -136,8 +136,8 @@ namespace Simulation
 		private void FixedUpdate()
         {
             // Speed changes by acceleration per physics step and snaps to the target within 0.1,
-            // so it does not oscillate around the target. Steering works the same way with a 0.05
-            // snap.
+            // so it does not oscillate around the target. Steering works the same way, snapping
+            // within half a steerFactor step.
             currentSpeed = currentSpeed > targetSpeed ? currentSpeed - acceleration : currentSpeed + acceleration ;
             if (Mathf.Abs(currentSpeed - targetSpeed) < 0.1f)
             {
@@ -149,7 +149,7 @@ namespace Simulation
                 setSpeed(currentSpeed);
             }
             currentSteer = currentSteer > targetSteer ? currentSteer - steerFactor : currentSteer + steerFactor;
-            if (Mathf.Abs(currentSteer - targetSteer) < 0.05f)
+            if (Mathf.Abs(currentSteer - targetSteer) < steerFactor / 2)
             {
                 currentSteer = targetSteer;
             }
