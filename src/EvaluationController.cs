@@ -108,7 +108,7 @@ public class EvaluationController : Controller {
             // SQLite integers come back boxed as long, so they must be unboxed as long before
             // narrowing to int.
             q.IdQuestion = (int)((long)row[0]);
-            q.ResourceType = (ResourceType)((int)((long)row[1]));
+            q.ResourceType = (ResourceType)(long)row[1];
             
             // Column 2 is read only for graphic questions; the other columns are id, resource
             // type, question type, text and explanation.
@@ -144,7 +144,7 @@ public class EvaluationController : Controller {
             {
                 Answer ans = new Answer();
                 ans.IdAnswer = (int)((long)items[0]);
-                ans.IsCorrect = ((int)((long)items[1]) == 1)? true:false;
+                ans.IsCorrect = (long)items[1] == 1;
                 ans.Text = items[2].ToString();
                 q.ListAnswers.Add(ans);
             }

@@ -175,28 +175,28 @@ public class GameDBM {
 
         UserSettings userSettings = new UserSettings();
         userSettings.IdUser = (int)(long)userList[0][0];
-        userSettings.Language = (Languages)((int)(long)userList[0][1]);
+        userSettings.Language = (Languages)(long)userList[0][1];
         // The settings are stored as integers, with 1 meaning true.
-        userSettings.RecommendedByCentre = ((int)(long)userList[0][2] == 1) ? true : false;
-        userSettings.AppRated = ((int)(long)userList[0][3] == 1) ? true : false;
+        userSettings.RecommendedByCentre = (long)userList[0][2] == 1;
+        userSettings.AppRated = (long)userList[0][3] == 1;
         userSettings.RunQty = (int)(long)userList[0][4];
         userSettings.Quality = new Quality((int)(long)userList[0][5]);
-        userSettings.FirstTimeView = ((int)(long)userList[0][6] == 1) ? true : false;
+        userSettings.FirstTimeView = (long)userList[0][6] == 1;
 
         List<Parameter> parameters = new List<Parameter>();
-        Parameter parameter = new Parameter("IDLANGUAGE", ((int)(long)userList[0][1]).ToString());
+        Parameter parameter = new Parameter("IDLANGUAGE", ((long)userList[0][1]).ToString());
         parameters.Add(parameter);
-        parameter = new Parameter("RECOMMENDEDBYCENTRE", ((int)(long)userList[0][2]).ToString());
+        parameter = new Parameter("RECOMMENDEDBYCENTRE", ((long)userList[0][2]).ToString());
         parameters.Add(parameter);
-        parameter = new Parameter("APPRATED", ((int)(long)userList[0][3]).ToString());
+        parameter = new Parameter("APPRATED", ((long)userList[0][3]).ToString());
         parameters.Add(parameter);
-        parameter = new Parameter("RUNQTY", ((int)(long)userList[0][4]).ToString());
+        parameter = new Parameter("RUNQTY", ((long)userList[0][4]).ToString());
         parameters.Add(parameter);
-        parameter = new Parameter("IDUSER", ((int)(long)userList[0][0]).ToString());
+        parameter = new Parameter("IDUSER", ((long)userList[0][0]).ToString());
         parameters.Add(parameter);
-        parameter = new Parameter("IDQUALITY", ((int)(long)userList[0][5]).ToString());
+        parameter = new Parameter("IDQUALITY", ((long)userList[0][5]).ToString());
         parameters.Add(parameter);
-        parameter = new Parameter("FIRSTTIMEVIEW", ((int)(long)userList[0][6]).ToString());
+        parameter = new Parameter("FIRSTTIMEVIEW", ((long)userList[0][6]).ToString());
         parameters.Add(parameter);
         // Only the user settings row and scenario progress are carried into the new database.
         executeModificationQuery("QueryUpdateUserSettings", parameters, dbconnNew);
@@ -208,19 +208,17 @@ public class GameDBM {
         parameters.Add(parameter);
         // Scenario rows are read by column index, 0, 5, 6 and 8, so the column order of
         // QueryGetAllScenarios must stay fixed.
-        List<object[]> s = executeReadQuery("QueryGetAllScenarios", parameters);
+        List<object[]> scenarioRows = executeReadQuery("QueryGetAllScenarios", parameters);
 
-        List<Scenario> scenarioList = new List<Scenario>();
-
-        foreach (object[] scenMap in s) {
+        foreach (object[] scenarioRow in scenarioRows) {
             parameters.Clear();
-            parameter = new Parameter("COMPLETED", ((int)(long)scenMap[5]).ToString());
+            parameter = new Parameter("COMPLETED", ((long)scenarioRow[5]).ToString());
             parameters.Add(parameter);
-            parameter = new Parameter("IDSCENARIO", ((int)(long)scenMap[0]).ToString());
+            parameter = new Parameter("IDSCENARIO", ((long)scenarioRow[0]).ToString());
             parameters.Add(parameter);
-            parameter = new Parameter("IDSCENARIOTYPE", ((int)(long)scenMap[6]).ToString());
+            parameter = new Parameter("IDSCENARIOTYPE", ((long)scenarioRow[6]).ToString());
             parameters.Add(parameter);
-            parameter = new Parameter("IDBOAT", ((int)(long)scenMap[8]).ToString());
+            parameter = new Parameter("IDBOAT", ((long)scenarioRow[8]).ToString());
             parameters.Add(parameter);
 
             executeModificationQuery("QueryUpdateScenario", parameters, dbconnNew);
@@ -284,7 +282,7 @@ public class GameDBM {
         Debug.Log("AFTER xpath");
         XmlNode node = doc.SelectSingleNode(xpath);
         if (node != null) {
-            sqlQuery = node.InnerText.ToString();
+            sqlQuery = node.InnerText;
         }
         Debug.Log("BEFORE RETURN");
         Debug.Log("sqlQuery => " + sqlQuery);

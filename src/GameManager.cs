@@ -141,11 +141,11 @@ public class GameManager : MonoBehaviour
         List<Parameter> parameters = new List<Parameter>();
         parameters.Add(paramToGet);
 
-        List<object[]> y = GameDBM.Instance.executeReadQuery("QueryLabels", parameters);
-        foreach(object[] x in y)
+        List<object[]> rows = GameDBM.Instance.executeReadQuery("QueryLabels", parameters);
+        foreach(object[] row in rows)
         {
-            _labels.Add(x[0].ToString(), x[1].ToString());
-            Debug.Log("inserted label => " + x[0].ToString() + " | " + x[1].ToString());
+            _labels.Add(row[0].ToString(), row[1].ToString());
+            Debug.Log("inserted label => " + row[0].ToString() + " | " + row[1].ToString());
         }
     }
 
@@ -179,17 +179,17 @@ public class GameManager : MonoBehaviour
     /// </summary>
     void loadUserSettings()
     {
-        List<object[]> y = GameDBM.Instance.executeReadQuery("QueryUserSettings", null);
+        List<object[]> rows = GameDBM.Instance.executeReadQuery("QueryUserSettings", null);
 
         UserSettings myUserSettings = new UserSettings();
-        myUserSettings.IdUser = (int)(System.Int64)y[0][0];
-        myUserSettings.Language = (Languages)(int)(System.Int64)y[0][1];
+        myUserSettings.IdUser = (int)(long)rows[0][0];
+        myUserSettings.Language = (Languages)(long)rows[0][1];
         // Flags are stored as 0/1 integers, and any value other than 1 reads as false.
-        myUserSettings.RecommendedByCentre = (int)(System.Int64)y[0][2] == 1 ? true : false;
-        myUserSettings.AppRated = (int)(System.Int64)y[0][3] == 1 ? true : false;
-        myUserSettings.RunQty = (int)(System.Int64)y[0][4];
-        myUserSettings.Quality = new Quality((int)(System.Int64)y[0][5]);
-        myUserSettings.FirstTimeView = (int)(System.Int64)y[0][6] == 1 ? true : false;
+        myUserSettings.RecommendedByCentre = (long)rows[0][2] == 1;
+        myUserSettings.AppRated = (long)rows[0][3] == 1;
+        myUserSettings.RunQty = (int)(long)rows[0][4];
+        myUserSettings.Quality = new Quality((int)(long)rows[0][5]);
+        myUserSettings.FirstTimeView = (long)rows[0][6] == 1;
 
         UserSettings = myUserSettings;
     }

@@ -34,36 +34,36 @@ public class MainMenuController : Controller
         List<Parameter> parameters = new List<Parameter>();
         parameters.Add(new Parameter("IDLANGUAGE", ((int)GameManager.Instance.UserSettings.Language).ToString()));
         // Scenario id 0 is the tutorial scenario.
-        parameters.Add(new Parameter("IDSCENARIO", ((int)0).ToString()));
+        parameters.Add(new Parameter("IDSCENARIO", 0.ToString()));
 
-        List<object[]> rtn = GameDBM.Instance.executeReadQuery("QueryGetScenarioById", parameters);
+        List<object[]> rows = GameDBM.Instance.executeReadQuery("QueryGetScenarioById", parameters);
 
         // Esta query te devuelve solo un dato (el que quieras... en este caso es el escenario pedido.
-        object[] y = rtn[0];
+        object[] row = rows[0];
 
-        int idScenario = (int)(System.Int64)y[0];
-        string name = y[1].ToString();
-        string storyLine = y[2].ToString();
-        string situation = y[3].ToString();
-        string challenge = y[4].ToString();
-        ScenarioResult result = (ScenarioResult)(int)(System.Int64)y[5];
-        ScenarioType type = (ScenarioType)(int)(System.Int64)y[6];
-        int score = 999;
+        int idScenario = (int)(long)row[0];
+        string name = row[1].ToString();
+        string desc = row[2].ToString();
+        string ruleExplanation = row[3].ToString();
+        string resource = row[4].ToString();
+        ScenarioResult result = (ScenarioResult)(long)row[5];
+        ScenarioType type = (ScenarioType)(long)row[6];
+        int windAngle = 999;
 
-        // A null or empty score column falls back to 999.
-        if (y[7] != null && y[7].ToString() != string.Empty)
+        // A null or empty wind angle column falls back to 999.
+        if (row[7] != null && row[7].ToString() != string.Empty)
         {
-            score = (int)(System.Int64)y[7];
+            windAngle = (int)(long)row[7];
         }
 
-        int boatId = (int)(System.Int64)y[8];
-        string boatName = y[9].ToString();
+        int boatId = (int)(long)row[8];
+        string modelName = row[9].ToString();
         // Stored as 0/1, and only 1 reads as true.
-        bool isMultipassenger = (int)(System.Int64)y[10] == 1 ? true : false;
-        int boatIdScenario = (int)(System.Int64)y[11];
+        bool backLever = (long)row[10] == 1;
+        int time = (int)(long)row[11];
 
-        Boat boat = new Boat(boatId, boatName, isMultipassenger);
+        Boat boat = new Boat(boatId, modelName, backLever);
 
-        return new Scenario(idScenario, name, storyLine, situation, challenge, boatName, score, result, type, boat, boatIdScenario);
+        return new Scenario(idScenario, name, desc, ruleExplanation, resource, modelName, windAngle, result, type, boat, time);
     }
 }

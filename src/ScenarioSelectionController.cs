@@ -24,8 +24,8 @@ public class ScenarioSelectionController : Controller {
 
     public void loadScenario(String resource) {
         // Parsing ignores case and throws when the resource names no Scenes value.
-        Scenes resSccene = (Scenes)Enum.Parse(typeof(Scenes), resource, true);
-        changeScene(resSccene);
+        Scenes scene = (Scenes)Enum.Parse(typeof(Scenes), resource, true);
+        changeScene(scene);
     }
 
     private void loadScenarios() {
@@ -54,28 +54,28 @@ public class ScenarioSelectionController : Controller {
         }
 
         List<object[]> queryResult = GameDBM.Instance.executeReadQuery(query, paramList);
-        foreach (object[] interestingPoint in queryResult) {
+        foreach (object[] row in queryResult) {
             // SQLite returns integers as long, so each one is unboxed as long before it is
             // narrowed to int.
-            int id = (int)(long)interestingPoint[0];
-            string name = interestingPoint[1].ToString();
-            string desc = interestingPoint[2].ToString();
-            string ruleExpl = interestingPoint[3].ToString();
-            string resource = interestingPoint[4].ToString();
-            ScenarioResult res = (ScenarioResult)(int)(long)interestingPoint[5];
-            ScenarioType typ = (ScenarioType)(int)(long)interestingPoint[6];
+            int id = (int)(long)row[0];
+            string name = row[1].ToString();
+            string desc = row[2].ToString();
+            string ruleExpl = row[3].ToString();
+            string resource = row[4].ToString();
+            ScenarioResult res = (ScenarioResult)(long)row[5];
+            ScenarioType typ = (ScenarioType)(long)row[6];
 
             // 999 marks a missing wind angle. It lies outside 0 to 360, so the wind arrow hides
             // itself.
             int windAngle = 999;
-            if (interestingPoint[7] != null && interestingPoint[7].ToString() != string.Empty) {
-                windAngle = (int)(long)interestingPoint[7];
+            if (row[7] != null && row[7].ToString() != string.Empty) {
+                windAngle = (int)(long)row[7];
             }
 
-            int boatId = (int)(long)interestingPoint[8];
-            string modelName = interestingPoint[9].ToString();
-            bool backLever = (int)(long)interestingPoint[10] == 1 ? true : false;
-            int time = (int)(long)interestingPoint[11];
+            int boatId = (int)(long)row[8];
+            string modelName = row[9].ToString();
+            bool backLever = (long)row[10] == 1;
+            int time = (int)(long)row[11];
             Boat boat = new Boat(boatId, modelName, backLever);
 
             Scenario scenario = new Scenario(id, name, desc, ruleExpl, resource, modelName, windAngle, res, typ, boat, time);
