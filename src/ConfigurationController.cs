@@ -17,8 +17,6 @@ public class ConfigurationController : Controller
         // si cambio realizó el update
         if (changed)
         {
-            UserSettings sett = GameManager.Instance.UserSettings;
-
             System.Collections.Generic.List<Parameter> parameters = new System.Collections.Generic.List<Parameter>();
             Parameter value = new Parameter("IDLANGUAGE", ((int)GameManager.Instance.UserSettings.Language).ToString());
             parameters.Add(value);

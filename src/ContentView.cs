@@ -134,10 +134,9 @@ public class ContentView : View
     Animator animAlpha = go.GetComponent<Animator>();
     animAlpha.SetBool("AlphaDisappear", true);
     anim.SetBool("PanelDisappear", true);
-    float timeToWait;
     // Waits for the longer of the two current states, so 0.3 s and 0.5 s wait 0.5 s. The realtime
     // wait ignores timeScale.
-    timeToWait = anim.GetCurrentAnimatorStateInfo(0).length > animAlpha.GetCurrentAnimatorStateInfo(0).length ? anim.GetCurrentAnimatorStateInfo(0).length : animAlpha.GetCurrentAnimatorStateInfo(0).length;
+    float timeToWait = anim.GetCurrentAnimatorStateInfo(0).length > animAlpha.GetCurrentAnimatorStateInfo(0).length ? anim.GetCurrentAnimatorStateInfo(0).length : animAlpha.GetCurrentAnimatorStateInfo(0).length;
     yield return new WaitForSecondsRealtime(timeToWait);
     go.SetActive(false);
   }
@@ -206,7 +205,7 @@ public class ContentView : View
   {
     foreach (Item item in itemList)
     {
-      GameObject newObj = Instantiate(sampleButton) as GameObject;
+      GameObject newObj = Instantiate(sampleButton);
       SampleButton sampleButtonController = newObj.GetComponent<SampleButton>();
       sampleButtonController.nameLabel.text = item.name;
       // Copied so each listener keeps this item's own number.

@@ -18,7 +18,6 @@ public class DirectionHandler : MonoBehaviour
     private Transform _tf;
     private Vector3[] _positions;
     private Material _arrowMaterial;
-    private float i;
 
 
     void Start()
@@ -77,7 +76,6 @@ public class DirectionHandler : MonoBehaviour
     {
         List<Vector3> arrayAux;
         List<Vector3> points;
-        Vector3 bezierPoint;
         int curves = 0;
         int points_number = 0;
 
@@ -95,7 +93,7 @@ public class DirectionHandler : MonoBehaviour
         for (int i = 0; i < points_number + 1; i++)
         {
             // t runs evenly from 0 to 1; with 9 points it steps by 0.125.
-            auxT = Mathf.InverseLerp((float)0, (float)points_number, (float)i);
+            auxT = Mathf.InverseLerp(0, points_number, i);
             arrayAux = new List<Vector3>(arrayToCurve);
 
             // **** FROM http://wiki.unity3d.com/index.php?title=Mathfx#Bezier_Curves ****
@@ -110,8 +108,7 @@ public class DirectionHandler : MonoBehaviour
             }
             // **** END ****
 
-            bezierPoint = arrayAux[0];
-            points.Add(bezierPoint);
+            points.Add(arrayAux[0]);
         }
 
         return points.ToArray();

@@ -303,8 +303,7 @@ public class EvaluationView : View {
 
 			// Each button gets its own copy of the index for the closure; capturing i directly
 			// would give every listener the final loop value.
-			int iCop = 0;
-			iCop = i;
+			int iCop = i;
 
 			_currentAnswerPanel.GetComponent<AnswerPanel> ().ListButtons [i].GetComponent<Option>().optionIndex = iCop;
 			_currentAnswerPanel.GetComponent<AnswerPanel> ().ListButtons [i].onClick.AddListener(() => {
@@ -399,9 +398,7 @@ public class EvaluationView : View {
 	public void evaluateAnswer() {
 
 		_evaluationPanel.SetActive (false);
-		bool result;
-
-		result = _strategy.evaluate (_evaluationController, this);
+		bool result = _strategy.evaluate (_evaluationController, this);
 
         showValidationPanel (result);
     }
@@ -433,16 +430,16 @@ public class EvaluationView : View {
     }
 
 	private void instantiateQuestionBalls(){
-        RectTransform _rectProgressPanel = _progressPanel.GetComponent<RectTransform>();
+        RectTransform rectProgressPanel = _progressPanel.GetComponent<RectTransform>();
 
         _listQuestionBalls = new List<Image>();
 
         // One ball per question, so ball index matches CurrentQuestionIndex.
         for (int i = 1; i <= _evaluationController.questionsLimit; i++) {
-            GameObject nuevo = Instantiate(_prefabQuestionBall, _rectProgressPanel);
+            GameObject nuevo = Instantiate(_prefabQuestionBall, rectProgressPanel);
             RectTransform nuevo_RT = nuevo.GetComponent<RectTransform>();
-            nuevo_RT.localScale = _rectProgressPanel.localScale;
-            nuevo_RT.anchoredPosition3D = _rectProgressPanel.anchoredPosition3D;
+            nuevo_RT.localScale = rectProgressPanel.localScale;
+            nuevo_RT.anchoredPosition3D = rectProgressPanel.anchoredPosition3D;
 
             _listQuestionBalls.Add(nuevo.GetComponent<Image>());
         }

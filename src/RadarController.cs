@@ -53,7 +53,6 @@ public class RadarController : MonoBehaviour
 
     void Start()
     {
-        GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
         _ship = GameObject.FindGameObjectWithTag("Player");
         _tfShip = _ship.GetComponent<Transform>();
         _iconSuccessBounds = _successBounds.FindChild("RadarIcon");
@@ -135,7 +134,6 @@ public class RadarController : MonoBehaviour
     /// </summary>
     public void MoveCamera(int direccion)
     {
-        Vector3 campos = _tfSecCamera.position;
         switch ((Direcciones)direccion)
         {
             case Direcciones.ADELANTE:

@@ -200,7 +200,7 @@ public class ScenarioFirstTimeController : Controller {
 
     public void playAgain() {
         Scene scene = SceneManager.GetActiveScene();
-        string sceneName = scene.name.ToString();
+        string sceneName = scene.name;
         // The parse ignores case and throws if the active scene's name is not a Scenes member.
         changeScene((Scenes)System.Enum.Parse(typeof(Scenes), sceneName, true));
     }

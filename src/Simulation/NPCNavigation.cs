@@ -109,8 +109,7 @@ namespace Simulation
 	        
             if (yachtAudio != null && yachtAudio.enabled)
             {
-                float newPitch = NPCNavigation.Lerp(yachtAudio.pitch, yachtAudioMaxPitch, Time.deltaTime * 0.5f);               
-                yachtAudio.pitch = newPitch;
+                yachtAudio.pitch = NPCNavigation.Lerp(yachtAudio.pitch, yachtAudioMaxPitch, Time.deltaTime * 0.5f);
             }
             if (_lineRenderer != null && _lineRenderer.enabled)
                 _lineRenderer.SetPosition(0, new Vector3(_tf.position.x, 1, _tf.position.z));

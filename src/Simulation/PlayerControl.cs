@@ -174,8 +174,7 @@ namespace Simulation
                     speedRange *= 0.7f;
                 if (speedRange < yachtAudioMinPitch)
                     speedRange = yachtAudioMinPitch;
-                    float newPitch = Navigation.Lerp(yachtAudio.pitch, speedRange, Time.deltaTime * 0.5f);
-                yachtAudio.pitch = newPitch;
+                yachtAudio.pitch = Navigation.Lerp(yachtAudio.pitch, speedRange, Time.deltaTime * 0.5f);
             }
         }
 

@@ -36,8 +36,7 @@ namespace Simulation
             // the wheel.
             if ((Time.time - _timerClick) <= _clickThreshold)
             {
-                float rotation = -_currentRotation;
-                rotate(rotation);
+                rotate(-_currentRotation);
             }
             else
             {
