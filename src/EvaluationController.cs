@@ -22,7 +22,6 @@ public class EvaluationController : Controller {
     public int CantCorrectAnswers { get => _cantCorrectAnswers; set => _cantCorrectAnswers = value; }
     public GameObject CurrentOption { get => _currentOption; set => _currentOption = value; }
     public List<Question> ListQuestions { get => _listQuestions; set => _listQuestions = value; }
-    public int CantCorrectAnswers1 { get => _cantCorrectAnswers; set => _cantCorrectAnswers = value; }
 
     public void initEvaluation(int topicType)
     {
@@ -87,19 +86,19 @@ public class EvaluationController : Controller {
             parameters.Add(idLanguage);
             idCategory = new Parameter("IDCATEGORY", topicType.ToString());
 
-            List<object[]> list2;
+            List<object[]> topUpRows;
 
             if (topicType == 3)
             {
-                list2 = GameDBM.Instance.executeReadQuery("QueryQuestionsProf", parameters);
+                topUpRows = GameDBM.Instance.executeReadQuery("QueryQuestionsProf", parameters);
             }
             else
             {
                 parameters.Add(idCategory);
-                list2 = GameDBM.Instance.executeReadQuery("QueryQuestionsSkipper", parameters);
+                topUpRows = GameDBM.Instance.executeReadQuery("QueryQuestionsSkipper", parameters);
             }
                        
-            list.AddRange(list2);
+            list.AddRange(topUpRows);
         }
 
         foreach (object[] row in list)
@@ -124,28 +123,27 @@ public class EvaluationController : Controller {
 
             _totalQuestions++;
 
-            // The parameter list is reused for the answer query. limit now holds IDQUESTION, not a
-            // limit.
+            // The parameter list is reused for the answer query.
             parameters.Clear();
-            limit = new Parameter("IDQUESTION", q.IdQuestion.ToString());
-            parameters.Add(limit);
+            Parameter idQuestion = new Parameter("IDQUESTION", q.IdQuestion.ToString());
+            parameters.Add(idQuestion);
             idLanguage = new Parameter("IDLANGUAGE", ((int)GameManager.Instance.UserSettings.Language).ToString());
             parameters.Add(idLanguage);
-            List<object[]> list3;
+            List<object[]> answerRows;
             if (q.QuestionType == QuestionType.Selection)
             {
-                list3 = GameDBM.Instance.executeReadQuery("QuerySelectionAnswers", parameters);
+                answerRows = GameDBM.Instance.executeReadQuery("QuerySelectionAnswers", parameters);
             }
             else {
-                list3 = GameDBM.Instance.executeReadQuery("QueryTrueFalseAnswers", parameters);
+                answerRows = GameDBM.Instance.executeReadQuery("QueryTrueFalseAnswers", parameters);
             }
 
-            foreach (object[] items in list3)
+            foreach (object[] answerRow in answerRows)
             {
                 Answer ans = new Answer();
-                ans.IdAnswer = (int)((long)items[0]);
-                ans.IsCorrect = (long)items[1] == 1;
-                ans.Text = items[2].ToString();
+                ans.IdAnswer = (int)((long)answerRow[0]);
+                ans.IsCorrect = (long)answerRow[1] == 1;
+                ans.Text = answerRow[2].ToString();
                 q.ListAnswers.Add(ans);
             }
             listQuestions.Add(q);

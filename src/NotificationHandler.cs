@@ -39,18 +39,18 @@ public class NotificationHandler : MonoBehaviour {
         // A repeat push of a live notification only resets its timer, which keeps it on screen
         // longer.
         if (notif == null) {
-            Notification not = new Notification(textToTranslate, type, notificationDuration);
+            Notification newNotif = new Notification(textToTranslate, type, notificationDuration);
             GameObject pushNotif = Instantiate(_prefab, _rt);
             pushNotif.GetComponent<Animation>().enabled = anim;
             // The object is named after the text so FindChild can locate it later for removal.
             pushNotif.name = textToTranslate;
             pushNotif.GetComponent<RectTransform>().localScale = Vector3.one;
 
-            pushNotif.GetComponentInChildren<TextMeshProUGUI>().text = not.Text;
+            pushNotif.GetComponentInChildren<TextMeshProUGUI>().text = newNotif.Text;
 
             Image img = pushNotif.GetComponentInChildren<Image>();
 
-            switch (not.Type) {
+            switch (newNotif.Type) {
                 case NotificationType.Warning:
                     img.sprite = _warningIcon;
                     break;
@@ -63,8 +63,8 @@ public class NotificationHandler : MonoBehaviour {
 
             img.preserveAspect = true;
 
-            _notifications.Add(not.Text, not);
-            StartCoroutine(countdown(not));
+            _notifications.Add(newNotif.Text, newNotif);
+            StartCoroutine(countdown(newNotif));
         }
         else {
             notif.Timer = notificationDuration;
@@ -72,8 +72,8 @@ public class NotificationHandler : MonoBehaviour {
     }
 
     public void clear() {
-        foreach (KeyValuePair<string, Notification> not in _notifications) {
-            Destroy(_rt.FindChild(not.Value.Text).gameObject);
+        foreach (KeyValuePair<string, Notification> entry in _notifications) {
+            Destroy(_rt.FindChild(entry.Value.Text).gameObject);
         }
 
         _notifications.Clear();
@@ -83,22 +83,22 @@ public class NotificationHandler : MonoBehaviour {
     /// Counts down in whole seconds. A duration of 3 gives three one-second waits, and a reset
     /// Timer extends the loop.
     /// </summary>
-    IEnumerator countdown(Notification not) {
-        while (not.Timer > 0) {
-            not.Timer--;
+    IEnumerator countdown(Notification notif) {
+        while (notif.Timer > 0) {
+            notif.Timer--;
             yield return new WaitForSeconds(1f);
         }
 
         // A notification that clear() has already removed and destroyed ends here.
         Notification live;
-        if (!_notifications.TryGetValue(not.Text, out live) || live != not)
+        if (!_notifications.TryGetValue(notif.Text, out live) || live != notif)
             yield break;
 
         // The entry is removed before the exit animation plays, so a push during the exit starts a
         // new notification.
-        _notifications.Remove(not.Text);
+        _notifications.Remove(notif.Text);
 
-        GameObject go = _rt.FindChild(not.Text).gameObject;
+        GameObject go = _rt.FindChild(notif.Text).gameObject;
 
         Animation anim = go.GetComponent<Animation>();
         anim.Play("NotificationExit");
@@ -106,6 +106,6 @@ public class NotificationHandler : MonoBehaviour {
         // Destruction waits for the exit clip to finish.
         yield return new WaitForSeconds(anim["NotificationExit"].length);
 
-        Destroy(_rt.FindChild(not.Text).gameObject);
+        Destroy(_rt.FindChild(notif.Text).gameObject);
     }
 }

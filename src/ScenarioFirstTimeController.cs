@@ -17,7 +17,7 @@ public class ScenarioFirstTimeController : Controller {
     Timer _timer;
 
     Dictionary<string, RectTransform> _gameObjectsToOutline;
-    Dictionary<string, Outline> _3dGoutlines;
+    Dictionary<string, Outline> _outlines3D;
 
     List<Step> _steps;
     List<Step3D> _steps3D;
@@ -68,9 +68,9 @@ public class ScenarioFirstTimeController : Controller {
             _gameObjectsToOutline.Add(item.name, item);
         }
 
-        _3dGoutlines = new Dictionary<string, Outline>();
+        _outlines3D = new Dictionary<string, Outline>();
         foreach (var item in ScenarioFirstTimeView.Instance.Outlines3D) {
-            _3dGoutlines.Add(item.name, item);
+            _outlines3D.Add(item.name, item);
         }
 
         RectTransform rt;
@@ -126,27 +126,27 @@ public class ScenarioFirstTimeController : Controller {
 
         List<Outline> outlines = new List<Outline>();
         Outline outl;
-        _3dGoutlines.TryGetValue("Yacht", out outl);
+        _outlines3D.TryGetValue("Yacht", out outl);
         outlines.Add(outl);
         _steps3D.Add(
             new Step3D(getLabel("FirstTimePlayer"), outlines)
         );
 
         outlines = new List<Outline>();
-        _3dGoutlines.TryGetValue("IndianaSailBoat", out outl);
+        _outlines3D.TryGetValue("IndianaSailBoat", out outl);
         outlines.Add(outl);
         _steps3D.Add(
             new Step3D(getLabel("FirstTimeNPC"), outlines)
         );
 
         outlines = new List<Outline>();
-        _3dGoutlines.TryGetValue("BuoyCustom1", out outl);
+        _outlines3D.TryGetValue("BuoyCustom1", out outl);
         outlines.Add(outl);
-        _3dGoutlines.TryGetValue("BuoyCustom2", out outl);
+        _outlines3D.TryGetValue("BuoyCustom2", out outl);
         outlines.Add(outl);
-        _3dGoutlines.TryGetValue("BuoyCustom3", out outl);
+        _outlines3D.TryGetValue("BuoyCustom3", out outl);
         outlines.Add(outl);
-        _3dGoutlines.TryGetValue("BuoyCustom4", out outl);
+        _outlines3D.TryGetValue("BuoyCustom4", out outl);
         outlines.Add(outl);
         _steps3D.Add(
             new Step3D(getLabel("FirstTimeBuoys"), outlines)
@@ -157,14 +157,14 @@ public class ScenarioFirstTimeController : Controller {
         );
 
         outlines = new List<Outline>();
-        _3dGoutlines.TryGetValue("VisualHelps", out outl);
+        _outlines3D.TryGetValue("VisualHelps", out outl);
         outlines.Add(outl);
         _steps3D.Add(
             new Step3D(getLabel("FirstTimeDirectionArrows"), outlines)
         );
 
         outlines = new List<Outline>();
-        _3dGoutlines.TryGetValue("LineRenderer", out outl);
+        _outlines3D.TryGetValue("LineRenderer", out outl);
         outlines.Add(outl);
         _steps3D.Add(
             new Step3D(getLabel("FirstTimeNPCDirection"), outlines)

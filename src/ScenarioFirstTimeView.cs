@@ -94,23 +94,23 @@ public class ScenarioFirstTimeView : View {
         Step step = _scenarioController.nextStep();
         if (step != null) {
             if (step.ObjToOutline != null) {
-                var rog = step.ObjToOutline;
+                var target = step.ObjToOutline;
 
                 // HandPress is shown itself for a few seconds instead of being framed.
-                if (rog.gameObject.name != "HandPress") {
+                if (target.gameObject.name != "HandPress") {
                     _rtOutline.gameObject.SetActive(true);
                     // The frame takes the target's parent and anchors with zero offsets, so it
                     // fills the target's anchor area.
-                    _rtOutline.SetParent(rog.parent);
-                    _rtOutline.anchorMin = rog.anchorMin;
-                    _rtOutline.anchorMax = rog.anchorMax;
+                    _rtOutline.SetParent(target.parent);
+                    _rtOutline.anchorMin = target.anchorMin;
+                    _rtOutline.anchorMax = target.anchorMax;
                     _rtOutline.anchoredPosition = Vector2.zero;
                     _rtOutline.offsetMin = Vector2.zero;
                     _rtOutline.offsetMax = Vector2.zero;
                 } else {
                     _rtOutline.gameObject.SetActive(false);
-                    rog.gameObject.SetActive(true);
-                    StartCoroutine(waitASec(rog.gameObject));
+                    target.gameObject.SetActive(true);
+                    StartCoroutine(waitASec(target.gameObject));
                 }
             }
 
@@ -140,23 +140,23 @@ public class ScenarioFirstTimeView : View {
         foreach (var item in _3dOutlinesAux) {
             item.enabled = false;
         }
-        Step3D ste = _scenarioController.nextStep3D();
-        if (ste != null) {
-            if (ste.Outlines != null) {
+        Step3D step3D = _scenarioController.nextStep3D();
+        if (step3D != null) {
+            if (step3D.Outlines != null) {
                 _3dOutlinesAux.Clear();
-                foreach (var item in ste.Outlines) {
+                foreach (var item in step3D.Outlines) {
                     _3dOutlinesAux.Add(item);
                     item.enabled = true;
                 }
             }
 
-            _cyvinorMessageHandler.setText(ste.Text);
+            _cyvinorMessageHandler.setText(step3D.Text);
             _cyvinorMessageHandler.show(true);
             // Both vectors must be non-zero for a move. Steps built without a pose default to
             // Vector3.zero.
-            if (ste.CameraPos != Vector3.zero && ste.CameraRot != Vector3.zero) {
+            if (step3D.CameraPos != Vector3.zero && step3D.CameraRot != Vector3.zero) {
                 Transform tf = _cameraTutorial.gameObject.GetComponent<Transform>();
-                StartCoroutine(changeCameraPos(tf, ste.CameraPos, ste.CameraRot));
+                StartCoroutine(changeCameraPos(tf, step3D.CameraPos, step3D.CameraRot));
             }
         } else {
             finishScenario();

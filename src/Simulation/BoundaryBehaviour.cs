@@ -46,19 +46,19 @@ namespace Simulation
             Transform tf = otherGameObject.GetComponent<Transform>();
             // The origin is kept at height 1 so the look direction stays roughly level.
             origin.position = new Vector3(origin.position.x, 1, origin.position.z);
-            Vector3 _direction = (origin.position - tf.position).normalized;
-            Quaternion _lookRotation = Quaternion.LookRotation(_direction);
-            _lookRotation = Quaternion.Euler(_lookRotation.eulerAngles.x, _lookRotation.eulerAngles.y + lookOffset, _lookRotation.eulerAngles.z);
+            Vector3 direction = (origin.position - tf.position).normalized;
+            Quaternion lookRotation = Quaternion.LookRotation(direction);
+            lookRotation = Quaternion.Euler(lookRotation.eulerAngles.x, lookRotation.eulerAngles.y + lookOffset, lookRotation.eulerAngles.z);
 
             // Yaw values wrap at 360, so a difference above 350 counts as aligned just like one
             // below 10; for example, 355 and 2 give 353.
-            float diff = Mathf.Abs(tf.rotation.eulerAngles.y - _lookRotation.eulerAngles.y);
+            float diff = Mathf.Abs(tf.rotation.eulerAngles.y - lookRotation.eulerAngles.y);
             while (350 > diff && diff > 10)
             {
                 // Slerp by deltaTime*3 eases toward the target each frame, taking smaller steps as
                 // the boat gets close.
-                tf.rotation = Quaternion.Slerp(tf.rotation, _lookRotation, Time.deltaTime * 3);
-                diff = Mathf.Abs(tf.rotation.eulerAngles.y - _lookRotation.eulerAngles.y);
+                tf.rotation = Quaternion.Slerp(tf.rotation, lookRotation, Time.deltaTime * 3);
+                diff = Mathf.Abs(tf.rotation.eulerAngles.y - lookRotation.eulerAngles.y);
                 yield return null;
             }
             Navigation playerNavigation = otherGameObject.GetComponent<Navigation>();

@@ -49,8 +49,8 @@ namespace Simulation
 		private void OnMouseDrag()
 		{
 			Vector3 difference = Input.mousePosition - _tf.position;
-			float current_Angle = Mathf.Atan2(difference.y, difference.x) * Mathf.Rad2Deg;
-			float rotation = (current_Angle - _startAngle) * speed;
+			float currentAngle = Mathf.Atan2(difference.y, difference.x) * Mathf.Rad2Deg;
+			float rotation = (currentAngle - _startAngle) * speed;
 
 			// Catches the atan2 wraparound at +/-180 degrees. Because speed is -1, a raw jump of
 			// -350 becomes 350, and subtracting 360 gives -10; a raw 350 gives 10 the other way.
@@ -58,7 +58,7 @@ namespace Simulation
 				rotation -= 360f * Mathf.Sign(rotation);
 
 			rotate(rotation);
-			_startAngle = current_Angle;
+			_startAngle = currentAngle;
 		}
 
 		public void mouseDown()
@@ -82,17 +82,17 @@ namespace Simulation
 		/// A turn that would pass maxSteer in either direction is dropped, but listeners are still
 		/// notified of the current level.
 		/// </summary>
-		public void rotate(float _value)
+		public void rotate(float value)
 		{
-			if (Mathf.Abs(_currentRotation + _value) <= maxSteer)
+			if (Mathf.Abs(_currentRotation + value) <= maxSteer)
 			{
-				_currentRotation += _value;
-				_tf.Rotate(Vector3.forward * _value);
+				_currentRotation += value;
+				_tf.Rotate(Vector3.forward * value);
                 if (directionArrow != null)
 				{
 					// The arrow turns by the same share of maxStickSteer: a 34.5 degree wheel turn
 					// moves the arrow 4 degrees.
-					float arrowRotation = ((_value / maxSteer) * maxStickSteer);
+					float arrowRotation = ((value / maxSteer) * maxStickSteer);
                     directionArrow.transform.Rotate(Vector3.forward * arrowRotation * speed);
 
                 }
