@@ -148,7 +148,7 @@ public class EvaluationController : Controller {
             }
             listQuestions.Add(q);
         }
-        // Every returned question is marked, including any already marked at line 442.
+        // Every returned question is marked, including those the top-up above already marked.
         markQuestions(listQuestions);
         return listQuestions;
     }

@@ -256,15 +256,15 @@ public class ScenarioFirstTimeController : Controller {
         par = new Parameter("IDBOAT", GameManager.Instance.CurrentScenario.Boat.Id.ToString());
         parameters.Add(par);
 
-        // The same result is written twice, once for scenario type 1 and once for type 2.
-        par = new Parameter("IDSCENARIOTYPE", 1.ToString());
+        // The same result is written twice, once for each scenario type.
+        par = new Parameter("IDSCENARIOTYPE", ((int)ScenarioType.SportSail).ToString());
         parameters.Add(par);
         GameDBM.Instance.executeModificationQuery("QueryUpdateScenario", parameters);
-        // Removes the type-1 parameter instance so the second query carries only one
+        // Removes the sail type's parameter instance so the second query carries only one
         // IDSCENARIOTYPE.
         parameters.Remove(par);
 
-        par = new Parameter("IDSCENARIOTYPE", 2.ToString());
+        par = new Parameter("IDSCENARIOTYPE", ((int)ScenarioType.SportMotor).ToString());
         parameters.Add(par);
         GameDBM.Instance.executeModificationQuery("QueryUpdateScenario", parameters);
     }

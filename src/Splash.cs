@@ -12,7 +12,8 @@ public class Splash : MonoBehaviour
     }
 
     /// <summary>
-    /// Hide is presumably invoked from the end of the Splash animation; OnSplashEnd may be null.
+    /// Hide is called by the animation event at the end of the Splash animation; OnSplashEnd may be
+    /// null.
     /// </summary>
     public void Hide()
     {
