@@ -149,8 +149,8 @@ public class ContentView : View
 
   private void setGameObjects(Chapter chapter, Vector3 pos)
   {
-    GameObject chapterPanel = Instantiate(chapterPanelPrefab);
-    PanelChapter chapterPanelController = chapterPanel.GetComponent<PanelChapter>();
+    GameObject newChapterPanel = Instantiate(chapterPanelPrefab);
+    PanelChapter chapterPanelController = newChapterPanel.GetComponent<PanelChapter>();
     chapterPanelController.chapterTitle.text = chapter.Title;
     chapterPanelController.chapterTitle.text = chapterPanelController.chapterTitle.text.Replace("\\n", "\n");
 
@@ -181,10 +181,10 @@ public class ContentView : View
 
     panelChapterList.Add(chapterPanelController);
     // SetParent keeps world position by default, so position and scale are reset afterwards.
-    chapterPanel.transform.SetParent(chaptersContainer.transform);
+    newChapterPanel.transform.SetParent(chaptersContainer.transform);
 
-    chapterPanel.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0,0,0);
-    chapterPanel.transform.localScale = Vector3.one;
+    newChapterPanel.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0,0,0);
+    newChapterPanel.transform.localScale = Vector3.one;
   }
 
   private void generateItems(List<Lesson> lessonList)

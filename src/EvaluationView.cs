@@ -331,7 +331,7 @@ public class EvaluationView : View {
 		_calificationPanel.SetActive(true);
 
         //show called out window for result
-        UnityEngine.UI.Image icon = GameObject.Find("Icon").GetComponent<Image>();
+        Image icon = GameObject.Find("Icon").GetComponent<Image>();
 
 		Calification calification = getCalification ();
 

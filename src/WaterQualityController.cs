@@ -55,7 +55,7 @@ public class WaterQualityController : MonoBehaviour {
     IEnumerator waitASec(float time)
     {
         yield return new WaitForSeconds(time);
-        Water.refractLayers = (LayerMask)0;
-        Water.reflectLayers = (LayerMask)0;
+        Water.refractLayers = 0;
+        Water.reflectLayers = 0;
     }
 }
